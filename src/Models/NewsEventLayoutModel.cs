@@ -1,0 +1,10 @@
+namespace GALREVAN.NewsMng.Business.Models
+{
+    /// <summary>
+    /// Adds no members; a news event uses the category layout settings unchanged.
+    /// </summary>
+    public class NewsEventLayoutModel : CategoryLayoutModel
+    {
+        public NewsEventLayoutModel() : base() { }
+    }
+}

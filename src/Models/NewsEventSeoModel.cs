@@ -1,0 +1,13 @@
+using GALREVAN.Framework.Entities.Interfaces;
+using GALREVAN.Portal.Common;
+
+namespace GALREVAN.NewsMng.Business.Models
+{
+    /// <summary>
+    /// Adds no members; it reuses the category SEO fields under the news event type.
+    /// </summary>
+    public class NewsEventSeoModel : CategorySeoModel, IIdEntity, ISeoEntity
+    {
+        public NewsEventSeoModel() : base() { }
+    }
+}
