@@ -1,6 +1,4 @@
 using LinqKit;
-using GALREVAN.Framework.Business.Interceptors;
-using GALREVAN.Framework.Business.StateMachines;
 using GALREVAN.Framework.Common;
 using GALREVAN.Framework.Entities;
 using GALREVAN.NewsMng.Business.Models.ArticleObjectRelations;

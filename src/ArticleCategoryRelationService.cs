@@ -3,8 +3,10 @@ using GALREVAN.Framework.Common;
 using GALREVAN.NewsMng.Business.Interceptors;
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.NewsMng.Business.Models.ArticleObjectRelations;
+using ArticleObjectRelationQueryModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationQueryModel;
+using ArticleObjectRelationRequestModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationRequestModel;
+using ArticleObjectRelationResponseModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationResponseModel;
 using GALREVAN.NewsMng.Entities;
-using GALREVAN.Portal.Common.Dto;
 using System.Data;
 using System.Linq;
 

@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.NewsMng.Business.Models.ArticleObjectRelations;
+using ArticleObjectRelationQueryModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationQueryModel;
 using GALREVAN.NewsMng.Entities;
 using GALREVAN.FileManagementService.Business;
 using GALREVAN.FileManagementService.Entities;
@@ -192,7 +193,7 @@ namespace GALREVAN.NewsMng.Business
             Guid categoryId,
             PublishedArticleQueryModel queryModel)
         {
-            // The filtered result is discarded, and this overload always returns null.
+            // The category's published articles, a page of them; no linked ids gives an empty page.
             var articlesByCategory =         
                 (await _categoryRelationRepository     
                     .GetArticlesByObjectIdsAsync
@@ -202,16 +203,43 @@ namespace GALREVAN.NewsMng.Business
                     => x
                         .ArticleId);
 
-            await GetAllAsync(applicationId, new ArticleQueryModel
+            if (!articlesByCategory.Any())
+            {
+                return new Pagination<ArticleBaseModel>() { Content = new List<ArticleBaseModel>() };
+            }
+
+            return (await GetAllAsync(applicationId, new ArticleQueryModel
             {
                 PageSize = queryModel.PageSize,
                 CurrentPage = queryModel.CurrentPage,
                 CategoryCodes = new[] { categoryId.ToString() },
                 IsPublish = true,
                 ListId = articlesByCategory
-            });
+            })).AutoMap<ArticleResponseModel, ArticleBaseModel>();
+        }
 
-            return null;
+        /// <summary>
+        /// Lấy danh sách bài viết thuộc về Category theo alias: the articles linked to the category
+        /// whose code is categoryAlias, a page of them.
+        /// </summary>
+        public virtual async Task<Pagination<ArticleBaseModel>> GetArticlesByCategoryAsync(Guid applicationId, string categoryAlias, ArticleObjectRelationQueryModel queryModel)
+        {
+            queryModel.RelationType = "Article-Category";
+            queryModel.ObjectCodes = new[] { categoryAlias };
+            var articleIds = (await _categoryRelationRepository.ListAllAsync(applicationId, queryModel)).Select(x => x.ArticleId).ToList();
+
+            if (!articleIds.Any())
+            {
+                return new Pagination<ArticleBaseModel>() { Content = new List<ArticleBaseModel>() };
+            }
+
+            return (await GetAllAsync(applicationId, new ArticleQueryModel()
+            {
+                PageSize = queryModel.PageSize,
+                CurrentPage = queryModel.CurrentPage,
+                FullTextSearch = queryModel.FullTextSearch,
+                ListId = articleIds
+            })).AutoMap<ArticleResponseModel, ArticleBaseModel>();
         }
 
         /// <summary>

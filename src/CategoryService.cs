@@ -1,7 +1,6 @@
 using LinqKit;
 using GALREVAN.Framework.Common;
 using GALREVAN.Framework.Entities;
-using GALREVAN.Framework.Exceptions;
 using GALREVAN.NewsMng.Business.Models;
 using System.Linq.Expressions;
 using GALREVAN.Framework.Business;

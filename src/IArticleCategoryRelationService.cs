@@ -8,6 +8,9 @@ using GALREVAN.Framework.Common;
 using GALREVAN.Framework.Entities;
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.NewsMng.Business.Models.ArticleObjectRelations;
+using ArticleObjectRelationQueryModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationQueryModel;
+using ArticleObjectRelationRequestModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationRequestModel;
+using ArticleObjectRelationResponseModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationResponseModel;
 using GALREVAN.NewsMng.Entities;
 
 /// <summary>

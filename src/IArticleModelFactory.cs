@@ -3,7 +3,6 @@ namespace GALREVAN.NewsMng.Business;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using GALREVAN.Framework.Common;
-using GALREVAN.Framework.Models;
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.Portal.Common;
 using GALREVAN.FileManagementService.Entities;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.Portal.Common;
 using GALREVAN.Framework.Business;
-using GALREVAN.Framework.Models;
 using GALREVAN.FileManagementService.Entities;
 
 /// <summary>

@@ -4,6 +4,7 @@ using GALREVAN.Framework.Business;
 
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.NewsMng.Business.Models.ArticleObjectRelations;
+using ArticleObjectRelationQueryModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationQueryModel;
 
 namespace GALREVAN.NewsMng.Business;
 

@@ -3,8 +3,6 @@ using GALREVAN.FileManagementService.Entities;
 using GALREVAN.FileManagementService.Models;
 using GALREVAN.Framework.Business;
 using GALREVAN.Framework.Common;
-using GALREVAN.Framework.Models;
-using GALREVAN.Metadata.Models;
 using GALREVAN.NewsMng.Business;
 using GALREVAN.NewsMng.Entities;
 using GALREVAN.NewsMng.Business.Models;

@@ -1,7 +1,8 @@
 using GALREVAN.FileManagementService.Business;
 using GALREVAN.NewsMng.Business.NewsTracking;
+using GALREVAN.NewsMng.Business.Implementation;
+using GALREVAN.NewsMng.Business.Interceptors;
 using GALREVAN.NewsMng.Business.WorkContents;
-using GALREVAN.Framework.Common.Configs;
 using GALREVAN.Metadata.BusinessSqlServer;
 using GALREVAN.NewsMng.Db;
 using GALREVAN.NodeMng.Business;
@@ -53,6 +54,19 @@ namespace GALREVAN.NewsMng.Business
             // sort-order logic.
             services.AddScoped<IWorkContentService, NewsWorkContentService>();
             services.AddScoped<INewsTrackingService, NewsTrackingService>();
+            services.AddScoped<ArticleTracking.IArticleTrackingService, ArticleTracking.ArticleTrackingService>();
+            services.AddScoped<INewsEventModelFactory, NewsEventModelFactory>();
+
+            services.AddScoped<IRoyaltyFundRepository, RoyaltyFundRepository>();
+            services.AddScoped<IRoyaltyFundService, RoyaltyFundService>();
+
+            // Article hooks; each list runs in ascending Order.
+            services.AddScoped<IArticleBeforeSavedInterceptor, ArticleBuildRelationBeforeSavedInterceptor>();
+            services.AddScoped<IArticleBeforeSavedInterceptor, ArticleMainCategoryBuilderBeforeSavedInterceptor>();
+            services.AddScoped<IArticleAfterSavedInterceptor, ArticleRoyaltyFundAfterSavedInterceptor>();
+            services.AddScoped<IArticleAfterSavedInterceptor, DefaultLoggingArticleAfterSavedInterceptor>();
+            services.AddScoped<IArticleAfterDeletedInterceptor, DefaultLoggingArticleAfterDeletedInterceptor>();
+            services.AddScoped<IArticleAfterDeletedInterceptor, ArticleCaregoryRelationBuilderAfterDeletedInterceptor>();
 
             return services;
         }

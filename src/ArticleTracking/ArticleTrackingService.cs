@@ -116,7 +116,7 @@ public class ArticleTrackingService:IArticleTrackingService
                 {
                     // The id is built only after ObjectId is set, since it derives from the filled
                     // entity and application.
-                    articleTracking.Id = ObjectTrackingHelper.BuildObjectTrackingId(articleTracking,
+                    articleTracking.Id = TrackingHelper.BuildObjectTrackingId(articleTracking,
                         applicationId);
                     res.Add(articleTracking);
                 }

@@ -1,10 +1,7 @@
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.NewsMng.Entities;
 using GALREVAN.Framework.Business;
-using GALREVAN.Framework.Cache;
 using GALREVAN.Framework.Common;
-using GALREVAN.Framework.Models;
-using GALREVAN.Metadata.Models;
 using GALREVAN.Portal.Common;
 using System.Linq.Expressions;
 using GALREVAN.FileManagementService.Business;

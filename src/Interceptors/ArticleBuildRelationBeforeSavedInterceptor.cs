@@ -1,11 +1,9 @@
 using Microsoft.Extensions.DependencyInjection;
 using GALREVAN.Framework.Business;
-using GALREVAN.Framework.Business.Interceptors;
 using GALREVAN.Framework.Common;
-using GALREVAN.Framework.DB;
 using GALREVAN.Framework.Entities;
-using GALREVAN.Metadata.Models;
 using GALREVAN.NewsMng.Business.Models;
+using ArticleObjectRelationQueryModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationQueryModel;
 using GALREVAN.NewsMng.Entities;
 using GALREVAN.Portal.Common;
 

@@ -3,7 +3,6 @@ namespace GALREVAN.NewsMng.Business.Interceptors;
 using System;
 using System.Threading.Tasks;
 using GALREVAN.Framework.Business;
-using GALREVAN.Framework.Business.Interceptors;
 using GALREVAN.NewsMng.Business.Models;
 
 /// <summary>

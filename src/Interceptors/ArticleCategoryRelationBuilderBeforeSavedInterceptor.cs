@@ -1,7 +1,7 @@
 using GALREVAN.Framework.Business;
-using GALREVAN.Framework.Business.Interceptors;
 using GALREVAN.Framework.Common;
 using GALREVAN.NewsMng.Business.Models;
+using ArticleObjectRelationQueryModel = GALREVAN.NewsMng.Business.Models.ArticleObjectRelations.ArticleObjectRelationQueryModel;
 using GALREVAN.NewsMng.Entities;
 using GALREVAN.Portal.Common;
 

@@ -1,5 +1,4 @@
 using GALREVAN.Framework.Business;
-using GALREVAN.Framework.Business.Interceptors;
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.Portal.Common;
 

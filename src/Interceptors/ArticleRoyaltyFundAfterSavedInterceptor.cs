@@ -1,5 +1,4 @@
 using GALREVAN.Framework.Business;
-using GALREVAN.Framework.Business.Interceptors;
 using GALREVAN.Framework.Common;
 using GALREVAN.Framework.Entities.Enums;
 using GALREVAN.NewsMng.Business.Models;

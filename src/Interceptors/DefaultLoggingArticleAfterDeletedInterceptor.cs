@@ -4,7 +4,6 @@ using System;
 using System.Threading.Tasks;
 using GALREVAN.FileManagementService.Entities;
 using GALREVAN.Framework.Business;
-using GALREVAN.Framework.Business.Interceptors;
 using GALREVAN.Framework.Logging;
 using GALREVAN.Framework.Logging.Models.Enums;
 using GALREVAN.NewsMng.Business.Helpers;

@@ -8,7 +8,6 @@ using GALREVAN.Framework.Entities.Interfaces;
 using GALREVAN.Framework.Entities.Metadata;
 using GALREVAN.Metadata.Models.Query;
 using GALREVAN.Portal.Common;
-using GALREVAN.Portal.Common.Enums;
 using GALREVAN.ProjectManagement.Entities.Enums;
 using GALREVAN.WidgetMng.Entities;
 

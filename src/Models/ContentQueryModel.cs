@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GALREVAN.Framework.Common;
 using GALREVAN.Framework.Entities;
 using GALREVAN.Framework.Entities.Interfaces;
-using GALREVAN.Metadata.Models;
 using GALREVAN.Metadata.Models.Query;
 
 namespace GALREVAN.NewsMng.Business.Models

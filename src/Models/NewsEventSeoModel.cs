@@ -1,5 +1,6 @@
 using GALREVAN.Framework.Entities.Interfaces;
 using GALREVAN.Portal.Common;
+using GALREVAN.WidgetMng.Entities;
 
 namespace GALREVAN.NewsMng.Business.Models
 {
