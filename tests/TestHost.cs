@@ -39,11 +39,6 @@ public static class TestHost
             await Task.Delay(100);
         }
 
-        var api = Hangfire.JobStorage.Current.GetMonitoringApi();
-        var st = api.GetStatistics();
-        var failed = api.FailedJobs(0, 10);
-        var sch = api.ScheduledJobs(0, 10);
-        var ok = api.SucceededJobs(0, 10);
-        throw new TimeoutException($"The background job did not finish. e{st.Enqueued} p{st.Processing} s{st.Scheduled} ok{st.Succeeded} f{st.Failed} {string.Join(",", ok.Select(o => o.Value.Job?.Method.Name))}" + string.Join("\n", failed.Select(f => f.Value.ExceptionMessage + f.Value.ExceptionDetails)) + string.Join("\n", sch.SelectMany(f => api.JobDetails(f.Key).History.Select(h => h.Reason + string.Join(";", h.Data.Select(d => d.Key + "=" + d.Value))))));
+        throw new TimeoutException("The background job did not finish.");
     }
 }
