@@ -25,6 +25,8 @@ public static class TestHost
 
     public static IServiceScope Scope() => Host.Value.CreateScope();
 
+    public static Microsoft.Extensions.Configuration.IConfiguration Configuration => Host.Value.Configuration;
+
     public static T Get<T>(this IServiceScope scope) => scope.ServiceProvider.GetRequiredService<T>();
 
     /// <summary>

@@ -1,0 +1,29 @@
+using GALREVAN.NewsMng.Business.Interceptors;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace GALREVAN.NewsMng.Business.Tests;
+
+/// <summary>Job 1: the host registers the module and resolves every service it registers.</summary>
+public class RegistrationTests
+{
+    [Fact]
+    public void Every_registered_service_resolves_with_its_interceptors_in_order()
+    {
+        var registered = new ServiceCollection().RegisterNewsMngComponents(TestHost.Configuration);
+        using var scope = TestHost.Scope();
+
+        foreach (var type in registered.Select(x => x.ServiceType).Where(x => !x.IsGenericTypeDefinition).Distinct())
+        {
+            Assert.NotNull(scope.ServiceProvider.GetService(type));
+        }
+
+        Assert.Equal(new[] { typeof(ArticleBuildRelationBeforeSavedInterceptor), typeof(ArticleMainCategoryBuilderBeforeSavedInterceptor) },
+            scope.Get<IEnumerable<IArticleBeforeSavedInterceptor>>().OrderBy(x => x.Order).Select(x => x.GetType()));
+        Assert.Equal(new[] { typeof(ArticleRoyaltyFundAfterSavedInterceptor), typeof(DefaultLoggingArticleAfterSavedInterceptor) },
+            scope.Get<IEnumerable<IArticleAfterSavedInterceptor>>().Select(x => x.GetType()));
+        Assert.Equal(new[] { typeof(DefaultLoggingArticleAfterDeletedInterceptor), typeof(ArticleCaregoryRelationBuilderAfterDeletedInterceptor) },
+            scope.Get<IEnumerable<IArticleAfterDeletedInterceptor>>().OrderBy(x => x.Order).Select(x => x.GetType()));
+        Assert.IsType<WorkContents.NewsWorkContentService>(scope.Get<FileManagementService.Business.IWorkContentService>());
+    }
+}
