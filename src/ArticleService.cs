@@ -698,6 +698,8 @@ namespace GALREVAN.NewsMng.Business
                 WorkflowState = article.WorkflowState,
                 WorkflowStatus = article.WorkflowStatus,
                 WorkflowStateCode = article.WorkflowStateCode,
+                WorkflowStateColor = article.WorkflowStateColor,
+                ConstraintCount = article.ConstraintCount,
 
                 RelatedObjs = article.RelatedObjs,
                 ObjectRelations = article.ObjectRelations,

@@ -15,7 +15,7 @@ public static class TestHost
         var host = NewsHost.Start(new Dictionary<string, string>
         {
             ["NewsDBSettings:ConnectionString"] = $"Data Source={Path.Combine(Path.GetTempPath(), $"newsmng-tests-{Guid.NewGuid():N}.db")}",
-            ["SystemParameters:time-to-lock-article"] = "2"
+            ["SystemParameters:time-to-lock-article"] = "3"
         });
         AppDomain.CurrentDomain.ProcessExit += (_, _) => host.Dispose();
         return host;
