@@ -108,8 +108,8 @@ namespace GALREVAN.NewsMng.Business
         /// </summary>
         protected NodeQueryModel ConvertCategoryQueryModelToNodeQueryModel(CategoryQueryModel queryModel)
         {
-            // With no types given, only "news-category" nodes are queried, and IncludeFile,
-            // CurrentParentIdOnly and UseSearchEngine are always fixed for category queries.
+            // With no types given, only nodes of the query's Type (else "news-category") are queried,
+            // and IncludeFile, CurrentParentIdOnly and UseSearchEngine are always fixed for category queries.
             var nodeQueryModel = new NodeQueryModel()
             {
                 PageSize = queryModel.PageSize,
@@ -117,7 +117,7 @@ namespace GALREVAN.NewsMng.Business
                 ParentId = queryModel.ParentId,
                 Types = queryModel.Types != null && queryModel.Types.Count > 0
                     ? queryModel.Types
-                    : new List<string>() { "news-category" },
+                    : new List<string>() { string.IsNullOrEmpty(queryModel.Type) ? "news-category" : queryModel.Type },
                 Codes = queryModel.CategoryCodes,
                 IsPublish = queryModel.IsPublish,
                 IncludeFile = false,

@@ -148,6 +148,8 @@ namespace GALREVAN.NewsMng.Business
                 PageContentCode = category.PageContentCode,
                 PageContentName = category.PageContentName,
                 PageContentUri = category.PageContentUri,
+                IsSearchable = category.IsSearchable,
+                MetadataContentObjs = category.MetadataContentObjs,
             };
 
             // Null or empty strings mean "leave unchanged", so a patch cannot clear a text field
