@@ -139,7 +139,7 @@ namespace GALREVAN.NewsMng.Business
         }
 
         /// <summary>
-        /// With no types given, only "news-article" nodes are queried.
+        /// With no types given, only nodes of the query's Type (else "news-article") are queried.
         /// </summary>
         protected NodeQueryModel ConvertArticleQueryModelToNodeQueryModel(ArticleQueryModel queryModel)
         {
@@ -151,7 +151,7 @@ namespace GALREVAN.NewsMng.Business
                 ParentId = queryModel.ParentId,
                 Types = queryModel.Types != null && queryModel.Types.Count > 0
                     ? queryModel.Types
-                    : new List<string>() { ArticleType },
+                    : new List<string>() { string.IsNullOrEmpty(queryModel.Type) ? ArticleType : queryModel.Type },
                 Codes = queryModel.Codes,
                 IsPublish = queryModel.IsPublish,
                 IncludeFile = false,

@@ -71,7 +71,7 @@ namespace GALREVAN.TrackingMng.Business
 
     public interface IGoogleTrackingService
     {
-        /// <summary>Reads the analytics page views of the requested days and keeps them.</summary>
+        /// <summary>Reads the analytics page views of the requested days, one row per day and address.</summary>
         Task<IEnumerable<GoogleTrackingEntity>> SaveAsync(Guid applicationId, GoogleTrackingRequestModel model, RequestUser actor);
     }
 
@@ -160,8 +160,6 @@ namespace GALREVAN.TrackingMng.Business
 
     public class GoogleTrackingService : IGoogleTrackingService
     {
-        public ConcurrentQueue<GoogleTrackingEntity> Saved { get; } = new();
-
         public Task<IEnumerable<GoogleTrackingEntity>> SaveAsync(Guid applicationId, GoogleTrackingRequestModel model, RequestUser actor)
         {
             var rows = BetaAnalyticsDataClient.RecordedPageViews
@@ -175,11 +173,6 @@ namespace GALREVAN.TrackingMng.Business
                     CreatedByUserId = actor?.UserId
                 })
                 .ToList();
-            foreach (var row in rows)
-            {
-                Saved.Enqueue(row);
-            }
-
             return Task.FromResult<IEnumerable<GoogleTrackingEntity>>(rows);
         }
     }
