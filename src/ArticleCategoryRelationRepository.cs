@@ -159,8 +159,8 @@ namespace GALREVAN.NewsMng.Business
         }
 
         /// <summary>
-        /// Every field left null or empty is not applied. ArticleTitle is searched in the article
-        /// side (RelatedObj).
+        /// Every field left null or empty is not applied. ArticleTitle is searched in the article's
+        /// title (RelatedObj.ObjectName).
         /// </summary>
         protected virtual IQueryable<ArticleCategoryRelationEntity> BuildQuery(Guid applicationId, ArticleObjectRelationQueryModel q)
         {
@@ -199,7 +199,7 @@ namespace GALREVAN.NewsMng.Business
             if (q.PublishEndDateTo.HasValue)
                 query = query.Where(x => x.PublishEndDate <= q.PublishEndDateTo);
             if (!string.IsNullOrEmpty(q.ArticleTitle))
-                query = query.Where(x => x.RelatedObjJson.Contains(q.ArticleTitle));
+                query = query.Where(x => NewsMngDbContext.JsonValue(x.RelatedObjJson, "$.ObjectName").Contains(q.ArticleTitle));
             return query;
         }
 

@@ -19,8 +19,16 @@ namespace GALREVAN.NewsMng.Db
         public DbSet<RoyaltyFundEntity> RoyaltyFunds { get; set; }
         public DbSet<ArticleCategoryRelationEntity> ArticleCategoryRelations { get; set; }
 
+        /// <summary>
+        /// The text at a path of a JSON column, read in the query: JSON_VALUE, or json_extract on SQLite.
+        /// </summary>
+        public static string JsonValue(string json, string path) => throw new NotSupportedException();
+
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
+            modelBuilder.HasDbFunction(typeof(NewsMngDbContext).GetMethod(nameof(JsonValue))!).IsBuiltIn()
+                .HasName(Database.ProviderName!.EndsWith(".Sqlite") ? "json_extract" : "JSON_VALUE");
+
             modelBuilder.Entity<RoyaltyFundEntity>(entity =>
             {
                 entity.ToTable("RoyaltyFunds");
