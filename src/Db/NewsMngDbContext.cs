@@ -24,6 +24,22 @@ namespace GALREVAN.NewsMng.Db
         /// </summary>
         public static string JsonValue(string json, string path) => throw new NotSupportedException();
 
+        /// <summary>
+        /// The repositories read without tracking and attach what they change, so a save leaves
+        /// nothing tracked for the next call in the same scope.
+        /// </summary>
+        public override async Task<int> SaveChangesAsync(bool acceptAllChangesOnSuccess, CancellationToken cancellationToken = default)
+        {
+            try
+            {
+                return await base.SaveChangesAsync(acceptAllChangesOnSuccess, cancellationToken);
+            }
+            finally
+            {
+                ChangeTracker.Clear();
+            }
+        }
+
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             modelBuilder.HasDbFunction(typeof(NewsMngDbContext).GetMethod(nameof(JsonValue))!).IsBuiltIn()

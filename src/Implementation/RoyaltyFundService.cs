@@ -27,7 +27,7 @@ namespace GALREVAN.NewsMng.Business.Implementation
             var result = royaltyFunds.Select(x =>
             {
                 var royalty=x.AutoMap<RoyaltyFundEntity, RoyaltyFundResponseModel>();
-                if (isGetdetails)
+                if (!isGetdetails)
                 {
                     royalty.RoyaltyFundDetails=new List<RoyaltyFundDetail>();
                 }
