@@ -219,8 +219,8 @@ namespace GALREVAN.NewsMng.Business
         }
 
         /// <summary>
-        /// Lấy danh sách bài viết thuộc về Category theo alias: the articles linked to the category
-        /// whose code is categoryAlias, a page of them.
+        /// The articles linked to the category whose code is categoryAlias, a page of them; no
+        /// linked article gives an empty page.
         /// </summary>
         public virtual async Task<Pagination<ArticleBaseModel>> GetArticlesByCategoryAsync(Guid applicationId, string categoryAlias, ArticleObjectRelationQueryModel queryModel)
         {
