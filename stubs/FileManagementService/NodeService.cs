@@ -1,12 +1,12 @@
 // Stand-in for the file-management module (GALREVAN.FileManagementService.Business): an in-memory
 // node store with the filters, sort and paging of the node query, and the module's registration.
 using System.Collections.Concurrent;
-using System.Reflection;
 using System.Text.Json;
 using GALREVAN.FileManagementService.Entities;
 using GALREVAN.FileManagementService.Models;
 using GALREVAN.Framework.Business;
 using GALREVAN.Framework.Common;
+using GALREVAN.Framework.DB.Extensions;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -153,7 +153,7 @@ namespace GALREVAN.FileManagementService.Business
                 query = query.Where(x => q.ListTextSearch.Any(t => Has(x.Name, t)));
             if (q.Status.HasValue)
                 query = query.Where(x => x.StatusObj == q.Status);
-            return Sort(query, q.Sort);
+            return query.AsQueryable().SortBy(q.Sort);
         }
 
         private static bool Has(string text, string part)
@@ -170,26 +170,6 @@ namespace GALREVAN.FileManagementService.Business
             }
 
             return false;
-        }
-
-        /// <summary>"+field,-field" on node properties, matched without case; unknown fields are skipped.</summary>
-        private static IEnumerable<NodeEntity> Sort(IEnumerable<NodeEntity> query, string sort)
-        {
-            IOrderedEnumerable<NodeEntity> ordered = null;
-            foreach (var part in (sort ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
-            {
-                var property = typeof(NodeEntity).GetProperty(part.TrimStart('+', '-').Trim(),
-                    BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                if (property == null)
-                    continue;
-                Func<NodeEntity, object> key = property.GetValue;
-                var descending = part.StartsWith('-');
-                ordered = ordered == null
-                    ? descending ? query.OrderByDescending(key) : query.OrderBy(key)
-                    : descending ? ordered.ThenByDescending(key) : ordered.ThenBy(key);
-            }
-
-            return ordered ?? query;
         }
 
         private static NodeEntity Copy(NodeEntity node)
