@@ -93,6 +93,12 @@ namespace GALREVAN.NewsMng.Business
         /// <returns></returns>
         public virtual async Task<Pagination<ArticleResponseModel>> GetAllAsync(Guid applicationId, ArticleQueryModel queryModel)
         {
+            queryModel = await BuildArticleQueryModel(applicationId, queryModel);
+            if (queryModel == null)
+            {
+                return new Pagination<ArticleResponseModel>() { Content = new List<ArticleResponseModel>() };
+            }
+
             var data = await _articleRepository.GetAllAsync(applicationId, queryModel);
 
             // A null Content from the repository would throw inside TransformListArticleResponse,
@@ -111,6 +117,12 @@ namespace GALREVAN.NewsMng.Business
         public virtual async Task<IEnumerable<ArticleResponseModel>> ListAllAsync(Guid applicationId,
             ArticleQueryModel queryModel)
         {
+            queryModel = await BuildArticleQueryModel(applicationId, queryModel);
+            if (queryModel == null)
+            {
+                return new List<ArticleResponseModel>();
+            }
+
             var data = await _articleRepository.ListAllAsync(applicationId, queryModel);
             TransformListArticleResponse(data, queryModel);
             return data.ToList().AutoMap<ArticleBaseModel, ArticleResponseModel>();
@@ -121,9 +133,10 @@ namespace GALREVAN.NewsMng.Business
             return GetCountAsync(applicationId, queryModel);
         }
 
-        public virtual Task<int> GetCountAsync(Guid applicationId, ArticleQueryModel queryModel)
+        public virtual async Task<int> GetCountAsync(Guid applicationId, ArticleQueryModel queryModel)
         {
-            return _articleRepository.GetCountAsync(applicationId, queryModel);
+            queryModel = await BuildArticleQueryModel(applicationId, queryModel);
+            return queryModel == null ? 0 : await _articleRepository.GetCountAsync(applicationId, queryModel);
         }
         //query  từ listID,response =list tương ứng
         //Mục đích: lấy danh sách bài viết theo ds Id
@@ -264,13 +277,18 @@ namespace GALREVAN.NewsMng.Business
             // would not limit the result.
             if (articleIds.Any())
             {
-                return await GetAllAsync(applicationId, new ArticleQueryModel()
+                var articles = await GetAllAsync(applicationId, new ArticleQueryModel()
                 {
                     PageSize = queryModel.PageSize,
-                    CurrentPage = queryModel.CurrentPage,
+                    CurrentPage = 1,
                     FullTextSearch = queryModel.FullTextSearch,
                     ListId = articleIds
                 });
+                // The relations are paged once; the page carries their figures.
+                articles.CurrentPage = TmCurentPage;
+                articles.TotalPages = TmpTotalPages;
+                articles.TotalRecords = TmpTotalRecords;
+                return articles;
             }
 
             return new Pagination<ArticleResponseModel>() { Content = new List<ArticleResponseModel>() };
@@ -307,17 +325,22 @@ namespace GALREVAN.NewsMng.Business
         public virtual async Task<Pagination<ArticleResponseModel>> GetArticlesByNewsEventAsync(Guid applicationId, Guid newsEventId, ArticleObjectRelationQueryModel queryModel)
         {
             queryModel.RelationType = "Article-Event";
-            var articleIdsOfNewsEvent = (await _categoryRelationRepository.GetArticlesByObjectIdsAsync(applicationId, new List<Guid>() { newsEventId }, queryModel)).Content.Select(x => x.ArticleId);
+            var relations = await _categoryRelationRepository.GetArticlesByObjectIdsAsync(applicationId, new List<Guid>() { newsEventId }, queryModel);
+            var articleIdsOfNewsEvent = relations.Content.Select(x => x.ArticleId);
 
             if (articleIdsOfNewsEvent.Any())
             {
-                return await GetAllAsync(applicationId, new ArticleQueryModel()
+                var articles = await GetAllAsync(applicationId, new ArticleQueryModel()
                 {
                     PageSize = queryModel.PageSize,
-                    CurrentPage = queryModel.CurrentPage,
+                    CurrentPage = 1,
                     FullTextSearch = queryModel.FullTextSearch,
                     ListId = articleIdsOfNewsEvent
                 });
+                articles.CurrentPage = relations.CurrentPage;
+                articles.TotalPages = relations.TotalPages;
+                articles.TotalRecords = relations.TotalRecords;
+                return articles;
             }
 
             return new Pagination<ArticleResponseModel>() { Content = new List<ArticleResponseModel>() };
@@ -700,6 +723,12 @@ namespace GALREVAN.NewsMng.Business
                 WorkflowStateCode = article.WorkflowStateCode,
                 WorkflowStateColor = article.WorkflowStateColor,
                 ConstraintCount = article.ConstraintCount,
+                IsSearchable = article.IsSearchable,
+                MetadataContentObj = article.MetadataContentObj,
+                PublisherId = article.PublisherId,
+                PublisherName = article.PublisherName,
+                CreatedByUserName = article.CreatedByUserName,
+                LastModifiedName = article.LastModifiedName,
 
                 RelatedObjs = article.RelatedObjs,
                 ObjectRelations = article.ObjectRelations,
@@ -805,6 +834,16 @@ namespace GALREVAN.NewsMng.Business
             if (model.HasTimer != null)
             {
                 updateModel.HasTimer = model.HasTimer.Value;
+            }
+
+            if (model.HasAttachment != null)
+            {
+                updateModel.HasAttachment = model.HasAttachment.Value;
+            }
+
+            if (model.MetadataContentObj != null)
+            {
+                updateModel.MetadataContentObj = model.MetadataContentObj;
             }
 
             if (model.NumberOfLike != null)
@@ -1394,13 +1433,13 @@ namespace GALREVAN.NewsMng.Business
             //MainCategoryId xu ly rieng
             if (queryModel.MainCategoryId.HasValue && queryModel.MainCategoryId.Value != Guid.Empty)
             {
-                // Without paging, up to 9999 ids on page 1 are fetched. The ids are appended to
-                // any existing ListId, so no intersection is taken.
+                // Up to 9999 ids on page 1 are fetched; the articles are paged after. The ids are
+                // appended to any existing ListId, so no intersection is taken.
                 var categoryArticleIds = await GetArticleIdsByCategoryAsync(applicationId,
                     queryModel.MainCategoryId.Value, new ArticleObjectRelationQueryModel()
                     {
-                        CurrentPage = queryModel.CurrentPage ?? 1,
-                        PageSize = queryModel.PageSize ?? 9999,
+                        CurrentPage = 1,
+                        PageSize = 9999,
                         Sort = queryModel.Sort,
                         IsPublish = queryModel.IsPublish,
                         ObjectCodes = queryModel.MainCategoryCodes
@@ -1409,6 +1448,11 @@ namespace GALREVAN.NewsMng.Business
                 if (categoryArticleIds != null && categoryArticleIds.Any())
                 {
                     queryModel.ListId = queryModel.ListId == null ? categoryArticleIds : queryModel.ListId.Concat(categoryArticleIds);
+                }
+                else
+                {
+                    // A category with no articles gives none: null tells the callers so.
+                    return null;
                 }
             }
 

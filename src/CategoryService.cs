@@ -178,6 +178,8 @@ namespace GALREVAN.NewsMng.Business
                 updateRequestModel.IsActive = model.IsActive.Value;
             if (model.LabelsObjs != null)
                 updateRequestModel.LabelsObjs = model.LabelsObjs;
+            if (model.MetadataContentObjs != null)
+                updateRequestModel.MetadataContentObjs = model.MetadataContentObjs;
             if (!string.IsNullOrEmpty(model.ImageUrl))
                 updateRequestModel.ImageUrl = model.ImageUrl;
             if (model.MetaContentType != null)

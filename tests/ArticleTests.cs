@@ -3,6 +3,7 @@ using GALREVAN.Framework.Business;
 using GALREVAN.Framework.Common;
 using GALREVAN.Framework.Entities;
 using GALREVAN.Framework.Entities.Enums;
+using GALREVAN.Framework.Entities.Metadata;
 using GALREVAN.Framework.Logging;
 using GALREVAN.Framework.Logging.Business;
 using GALREVAN.Framework.Logging.Models.Enums;
@@ -120,7 +121,8 @@ public sealed class ArticleTests : IDisposable
         var article = await Save(new ArticleUpdateRequestModel
         {
             Title = "Before", SeoUri = "patched", Lead = "Lead", Source = "Source", SeoKeywords = "k", ConstraintCount = 2,
-            WorkflowStateColor = "red", MainCategoryId = category.Id, ObjectRelations = new[] { Link("Article-Link", oldLink) }
+            WorkflowStateColor = "red", MainCategoryId = category.Id, ObjectRelations = new[] { Link("Article-Link", oldLink) },
+            IsSearchable = true, PublisherName = "Desk", MetadataContentObj = new List<MetaField> { new() { FieldName = "k", FieldValues = "v" } }
         });
         await RelationsAfterJob(article.Id, 2);
 
@@ -129,15 +131,19 @@ public sealed class ArticleTests : IDisposable
         var found = await Find(article.Id);
         Assert.Equal(("After", "Lead", "Source", "k", 2, "red", category.Id),
             (found.Title, found.Lead, found.Source, found.SeoKeywords, found.ConstraintCount, found.WorkflowStateColor, found.MainCategoryId));
+        Assert.Equal((true, "Desk", "v"), (found.IsSearchable, found.PublisherName, found.MetadataContentObj.Single().FieldValues));
 
         var newLink = Guid.NewGuid();
         await Articles.PatchUpdateAsync(_app, new ArticlePatchRequestModel
         {
-            Id = article.Id, IsModifyRelatedLink = true, RelatedLinks = new[] { Link("Article-Link", newLink) }
+            Id = article.Id, IsModifyRelatedLink = true, RelatedLinks = new[] { Link("Article-Link", newLink) },
+            HasAttachment = 1, MetadataContentObj = new List<MetaField> { new() { FieldName = "k", FieldValues = "w" } }
         }, TestHost.Actor);
 
         await TestHost.WaitUntil(async () => (await Find(article.Id)).ObjectRelations.Select(x => x.ObjectId).OrderBy(x => x)
             .SequenceEqual(new[] { category.Id, newLink }.OrderBy(x => x)));
+        found = await Find(article.Id);
+        Assert.Equal((1, "w"), (found.HasAttachment, found.MetadataContentObj.Single().FieldValues));
         var error = await Assert.ThrowsAsync<ArgumentException>(() =>
             Articles.PatchUpdateAsync(_app, new ArticlePatchRequestModel { Id = Guid.NewGuid(), Title = "x" }, TestHost.Actor));
         Assert.Equal("ArticleNotFound", error.Message);
@@ -151,12 +157,20 @@ public sealed class ArticleTests : IDisposable
             Title = "Alpha news", SeoUri = "alpha", IsPublish = true, ArticleContent = "body", ACLObject = new ACLObject(),
             LabelsObjs = new List<LabelsObj> { new() { Label = "hot" } }, ObjectRelations = new[] { Link("Article-Link", Guid.NewGuid()) }
         });
-        var beta = await Save(new ArticleUpdateRequestModel { Title = "Beta news", SeoUri = "beta" });
-        var gamma = await Save(new ArticleUpdateRequestModel { Title = "Gamma news", SeoUri = "gamma", IsPublish = true });
+        var sport = await Category("sport");
+        var beta = await Save(new ArticleUpdateRequestModel { Title = "Beta news", SeoUri = "beta", MainCategoryId = sport.Id });
+        var gamma = await Save(new ArticleUpdateRequestModel { Title = "Gamma news", SeoUri = "gamma", IsPublish = true, MainCategoryId = sport.Id });
+        var delta = await Save(new ArticleUpdateRequestModel { Title = "Delta", SeoUri = "delta", MainCategoryId = sport.Id });
 
         var page = await Articles.GetAllAsync(_app, new ArticleQueryModel { IsPublish = true, FullTextSearch = "NEWS", PageSize = 1, CurrentPage = 2 });
         Assert.Equal((2, 2, gamma.Id), (page.TotalRecords, page.TotalPages, Assert.Single(page.Content).Id));
         Assert.Equal(2, await Articles.GetCountAsync(_app, new ArticleQueryModel { IsPublish = true }));
+        foreach (var id in new[] { beta.Id, gamma.Id, delta.Id })
+            await RelationsAfterJob(id, 1);
+        var inSport = await Articles.GetAllAsync(_app, new ArticleQueryModel { MainCategoryId = sport.Id, PageSize = 2, CurrentPage = 2 });
+        Assert.Equal(3, inSport.TotalRecords);
+        Assert.Contains(Assert.Single(inSport.Content).Id, new[] { beta.Id, gamma.Id, delta.Id });
+        Assert.Empty((await Articles.GetAllAsync(_app, new ArticleQueryModel { MainCategoryId = (await Category("none")).Id })).Content);
 
         var listed = Assert.Single(await Articles.ListAllAsync(_app, new ArticleQueryModel { ListId = new[] { alpha.Id }, Labels = new List<string> { "hot" } }));
         Assert.Equal((null, null, null, null), (listed.ArticleContent, (object)listed.LabelsObjs, (object)listed.ACLObject, (object)listed.ObjectRelations));
@@ -206,15 +220,27 @@ public sealed class ArticleTests : IDisposable
             ObjectRelations = new[] { Link("Article-Event", newsEvent) }
         });
         var draft = await Save(new ArticleUpdateRequestModel { Title = "Draft", SeoUri = "d", MainCategoryId = category.Id });
+        var third = await Save(new ArticleUpdateRequestModel
+        {
+            Title = "Third", SeoUri = "t", MainCategoryId = category.Id, ObjectRelations = new[] { Link("Article-Event", newsEvent) }
+        });
         await RelationsAfterJob(published.Id, 2);
         await RelationsAfterJob(draft.Id, 1);
-        var both = new[] { published.Id, draft.Id }.OrderBy(x => x);
+        await RelationsAfterJob(third.Id, 2);
+        var both = new[] { published.Id, draft.Id, third.Id }.OrderBy(x => x);
 
         Assert.Equal(published.Id, Assert.Single((await Articles.GetArticlesByCategoryAsync(_app, category.Id, new PublishedArticleQueryModel())).Content).Id);
         Assert.Equal(both, (await Articles.GetArticlesByCategoryAsync(_app, category.Id, 10)).Content.Select(x => x.Id).OrderBy(x => x));
         Assert.Equal(both, (await Articles.GetArticlesByCategoryAsync(_app, "tech", new ArticleObjectRelationQueryModel())).Content.Select(x => x.Id).OrderBy(x => x));
         Assert.Equal(both, (await Articles.GetArticleIdsByCategoryAsync(_app, category.Id, new ArticleObjectRelationQueryModel())).OrderBy(x => x));
-        Assert.Equal(published.Id, Assert.Single((await Articles.GetArticlesByNewsEventAsync(_app, newsEvent, new ArticleObjectRelationQueryModel())).Content).Id);
+        Assert.Equal(new[] { published.Id, third.Id }.OrderBy(x => x), (await Articles.GetArticlesByNewsEventAsync(_app, newsEvent, new ArticleObjectRelationQueryModel())).Content.Select(x => x.Id).OrderBy(x => x));
+
+        var secondPage = await Articles.GetArticlesByCategoryAsync(_app, category.Id, new ArticleObjectRelationQueryModel { PageSize = 2, CurrentPage = 2 });
+        var firstPage = await Articles.GetArticlesByCategoryAsync(_app, category.Id, new ArticleObjectRelationQueryModel { PageSize = 2, CurrentPage = 1 });
+        Assert.Equal((2, 2, 3), (secondPage.CurrentPage, secondPage.TotalPages, secondPage.TotalRecords));
+        Assert.Equal(both, firstPage.Content.Concat(secondPage.Content).Select(x => x.Id).OrderBy(x => x));
+        var eventPage = await Articles.GetArticlesByNewsEventAsync(_app, newsEvent, new ArticleObjectRelationQueryModel { PageSize = 1, CurrentPage = 2 });
+        Assert.Equal((2, 2, 2, 1), (eventPage.CurrentPage, eventPage.TotalPages, eventPage.TotalRecords, eventPage.Content.Count()));
 
         Assert.Empty((await Articles.GetArticlesByCategoryAsync(_app, empty.Id, new ArticleObjectRelationQueryModel())).Content);
         Assert.Empty((await Articles.GetArticlesByCategoryAsync(_app, empty.Id, new PublishedArticleQueryModel())).Content);

@@ -80,6 +80,11 @@ public class CategoryTests
         Assert.Null(stored.PageContentCode);
         Assert.True(stored.IsSearchable);
         Assert.Equal("v", Assert.Single(stored.MetadataContentObjs).FieldValues);
+        await svc.PatchUpdateAsync(app, new CategoryPatchRequestModel
+        {
+            Id = saved.Id, Type = "news-category", MetadataContentObjs = new List<MetaField> { new() { FieldName = "k", FieldValues = "w" } }
+        }, TestHost.Actor);
+        Assert.Equal("w", Assert.Single((await svc.FindAsync(app, saved.Id)).MetadataContentObjs).FieldValues);
 
         foreach (var bad in new[] { new CategoryPatchRequestModel { Id = saved.Id, Type = "ArticleCategory" }, new CategoryPatchRequestModel { Id = Guid.NewGuid(), Type = "news-category" } })
             Assert.Equal("CategoryNotFound", (await Assert.ThrowsAsync<ArgumentException>(() => svc.PatchUpdateAsync(app, bad, TestHost.Actor))).Message);
