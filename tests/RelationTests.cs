@@ -125,6 +125,7 @@ public class RelationTests
         Assert.Equal(new[] { 0 }, await Orders(new ArticleObjectRelationQueryModel { PublishEndDate = day.Date.AddDays(10) }));
         Assert.Equal(new[] { 1, 2 }, await Orders(new ArticleObjectRelationQueryModel { PublishEndDateFrom = day.AddDays(11), PublishEndDateTo = day.AddDays(12) }));
         Assert.Equal(new[] { 0 }, await Orders(new ArticleObjectRelationQueryModel { ArticleTitle = "Storm" }));
+        Assert.Equal(new[] { 0 }, await Orders(new ArticleObjectRelationQueryModel { ArticleTitle = "sTORM" }));
         Assert.Equal(new[] { 2, 1, 0 }, await Orders(new ArticleObjectRelationQueryModel { Sort = "-Order" }));
     }
 }

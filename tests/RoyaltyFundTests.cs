@@ -37,6 +37,7 @@ public class RoyaltyFundTests
             FullTextSearch = "Flood", StatusObj = StatusEnum.Published, PublishStartDate = new DateTime(2024, 5, 1), PublishEndDate = new DateTime(2024, 5, 31)
         });
         Assert.Equal(first.Id, Assert.Single(filtered.Content).Id);
+        Assert.Equal(2, (await svc.GetAllAsync(app, new RoyaltyFundQueryModel { FullTextSearch = "flood" })).TotalRecords);
         Assert.Equal(2, (await svc.ListAllAsync(app, new RoyaltyFundQueryModel { ListTextSearch = new() { "Hue", "Nang" } })).Count());
         var page = await svc.GetAllAsync(app, new RoyaltyFundQueryModel { PageSize = 2 });
         Assert.Equal((3, 2, 1), (page.TotalRecords, page.TotalPages, page.CurrentPage));

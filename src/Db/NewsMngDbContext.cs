@@ -20,7 +20,7 @@ namespace GALREVAN.NewsMng.Db
         public DbSet<ArticleCategoryRelationEntity> ArticleCategoryRelations { get; set; }
 
         /// <summary>
-        /// The text at a path of a JSON column, read in the query: JSON_VALUE, or json_extract on SQLite.
+        /// The text at a path of a JSON column, read in the query with JSON_VALUE.
         /// </summary>
         public static string JsonValue(string json, string path) => throw new NotSupportedException();
 
@@ -42,8 +42,7 @@ namespace GALREVAN.NewsMng.Db
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            modelBuilder.HasDbFunction(typeof(NewsMngDbContext).GetMethod(nameof(JsonValue))!).IsBuiltIn()
-                .HasName(Database.ProviderName!.EndsWith(".Sqlite") ? "json_extract" : "JSON_VALUE");
+            modelBuilder.HasDbFunction(typeof(NewsMngDbContext).GetMethod(nameof(JsonValue))).IsBuiltIn().HasName("JSON_VALUE");
 
             modelBuilder.Entity<RoyaltyFundEntity>(entity =>
             {

@@ -42,11 +42,12 @@ namespace GALREVAN.NewsMng.Host
             services.AddSingleton(typeof(ISearchObjectService<>), typeof(SearchObjectService<>));
             services.AddScoped<ISysParamService, SysParamService>();
 
-            // SQL Server can't run here: the same pooled context runs on SQLite.
+            // SQL Server can't run here: the same pooled context runs on SQLite, with SQL Server's
+            // instr and JSON_VALUE.
             var connectionString = configuration.GetSection(nameof(NewsDBSettings)).Get<NewsDBSettings>().ConnectionString;
             services.RemoveAll<IDbContextOptionsConfiguration<NewsMngDbContext>>();
             services.RemoveAll<DbContextOptions<NewsMngDbContext>>();
-            services.AddDbContextPool<NewsMngDbContext>(x => x.UseSqlite(connectionString), 1024);
+            services.AddDbContextPool<NewsMngDbContext>(x => x.UseSqlite(connectionString).AddInterceptors(new SqlServerFunctions()), 1024);
 
             // Null values are left out of job arguments: the article patch model can't take a null
             // back into its relation lists.
