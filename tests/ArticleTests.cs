@@ -172,8 +172,8 @@ public sealed class ArticleTests : IDisposable
         Assert.Contains(Assert.Single(inSport.Content).Id, new[] { beta.Id, gamma.Id, delta.Id });
         Assert.Empty((await Articles.GetAllAsync(_app, new ArticleQueryModel { MainCategoryId = (await Category("none")).Id })).Content);
 
-        var listed = Assert.Single(await Articles.ListAllAsync(_app, new ArticleQueryModel { ListId = new[] { alpha.Id }, Labels = new List<string> { "hot" } }));
-        Assert.Equal((null, null, null, null), (listed.ArticleContent, (object)listed.LabelsObjs, (object)listed.ACLObject, (object)listed.ObjectRelations));
+        var listed = Assert.Single(await Articles.ListAllAsync(_app, new ArticleQueryModel { Labels = new List<string> { "hot" } }));
+        Assert.Equal((alpha.Id, null, null, null), (listed.Id, listed.ArticleContent, (object)listed.LabelsObjs, (object)listed.ACLObject));
         var asked = Assert.Single((await Articles.GetAllAsync(_app, new ArticleQueryModel
         {
             ListId = new[] { alpha.Id }, GetLabelsObjs = true, GetAclObject = true, GetObjectRelations = true
@@ -319,12 +319,18 @@ public sealed class ArticleTests : IDisposable
         {
             Title = "Before", SeoUri = "kept", MainCategoryId = category.Id, ObjectRelations = new[] { Link("Article-Link", Guid.NewGuid()) }
         });
-        await RelationsAfterJob(article.Id, 2);
+        var stored = (await RelationsAfterJob(article.Id, 2)).Select(x => x.ObjectId).OrderBy(x => x);
 
-        await ((ArticleService)Articles).SaveWithoutArticleRelationsAsync(_app,
-            new ArticleUpdateRequestModel { Id = article.Id, Title = "After", SeoUri = "kept" }, TestHost.Actor);
+        await ((ArticleService)Articles).SaveWithoutArticleRelationsAsync(_app, new ArticleUpdateRequestModel
+        {
+            Id = article.Id, Title = "After", SeoUri = "kept", WorkflowState = "review", ObjectRelations = new ArticleObjectRelation[0]
+        }, TestHost.Actor);
 
+        // A relation job, had one been started, has run by now.
+        await Task.Delay(1000);
         var found = await Find(article.Id);
-        Assert.Equal(("After", 2), (found.Title, found.ObjectRelations.Count()));
+        Assert.Equal("After", found.Title);
+        Assert.Equal(stored, found.ObjectRelations.Select(x => x.ObjectId).OrderBy(x => x));
+        Assert.Equal("Before", (await Get<IWorkContentService>().FindLastestByNodeAsync(_app, article.Id)).Name);
     }
 }

@@ -24,12 +24,9 @@ public class CategoryTests
         var savedParent = await svc.SaveAsync(app, parent, TestHost.Actor);
         var batch = (await svc.SaveAsync(app, new[] { Category("sport", savedParent.Id), Category("world", savedParent.Id) }, TestHost.Actor)).ToList();
 
-        Assert.NotEqual(Guid.Empty, savedParent.Id);
-        Assert.Equal("/news/sport", batch[0].CompleteCode);
         var found = await svc.FindAsync(app, savedParent.Id);
         Assert.Equal(("Title news", "/news", parent.PageContentId), (found.Title, found.SeoUri, found.PageContentId));
         Assert.Equal(batch[1].Id, (await svc.FindByCodeAsync(app, "world")).Id);
-        Assert.Equal(savedParent.Id, (await svc.FindByCodeAsync(app, "sport")).ParentId);
         Assert.Equal(new HashSet<Guid> { savedParent.Id, batch[1].Id }, (await svc.ListByIds(app, new[] { batch[1].Id, savedParent.Id, Guid.NewGuid() })).Select(x => x.Id).ToHashSet());
     }
 

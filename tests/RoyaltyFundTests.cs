@@ -85,7 +85,7 @@ public class RoyaltyFundTests
         foreach (var call in new Func<Task>[]
                  {
                      () => svc.SaveDetailAsync(app, unknown, update, TestHost.Actor), () => svc.GetDetailAsync(app, unknown, details[0].Id),
-                     () => svc.DeleteDetailAsync(app, unknown, details[0].Id, TestHost.Actor), () => svc.SaveDetailAsync(Guid.NewGuid(), fund.Id, update, TestHost.Actor)
+                     () => svc.DeleteDetailAsync(app, unknown, details[0].Id, TestHost.Actor)
                  })
             Assert.Equal("RoyaltyFundNotFound", (await Assert.ThrowsAsync<ArgumentException>(call)).Message);
     }

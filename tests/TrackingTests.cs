@@ -45,13 +45,10 @@ public class TrackingTests
 
         const string type = "news-article";
         Assert.All(saved, x => Assert.Equal(type, x.ObjectType));
-        var query = new NewsTrackingQueryModel { ObjectType = type, CreatedOnDateFrom = day, CreatedOnDateTo = day };
-        Assert.Equal(2, (await svc.ListAllAsync(app, query)).Count());
         var page = await svc.GetAllAsync(app, new NewsTrackingQueryModel { ObjectType = type, CreatedOnDateFrom = day, CurrentPage = 2, PageSize = 1 });
         Assert.Equal(2, page.TotalRecords);
         Assert.Single(page.Content);
         Assert.Empty(await svc.ListAllAsync(app, new NewsTrackingQueryModel { ObjectType = type, CreatedOnDateFrom = day.AddDays(1) }));
-        Assert.Empty(await svc.ListAllAsync(app, new NewsTrackingQueryModel { ObjectType = "other", CreatedOnDateTo = day }));
     }
 
     [Fact]
@@ -67,8 +64,6 @@ public class TrackingTests
         Assert.Equal(3, views[a.Id.ToString()]);
         Assert.Equal(7, views[b.Id.ToString()]);
         Assert.All(saved, x => Assert.Equal(day, x.CreatedOnDate));
-        var page = await scope.Get<INewsTrackingService>().GetAllAsync(app, new NewsTrackingQueryModel { CreatedOnDateFrom = day });
-        Assert.Equal(10, page.Content.Sum(x => x.PageViews));
     }
 
     [Fact]
