@@ -1,3 +1,4 @@
+using System.Linq.Expressions;
 using GALREVAN.Framework.Common;
 using GALREVAN.Framework.DB.Extensions;
 using GALREVAN.Framework.Entities;
@@ -168,38 +169,87 @@ namespace GALREVAN.NewsMng.Business
             var articleIds = q.ArticleIds?.ToList();
             var objectIds = q.ObjectIds?.ToList();
             var objectCodes = q.ObjectCodes?.ToList();
+
             if (articleIds != null && articleIds.Any())
+            {
                 query = query.Where(x => articleIds.Contains(x.ArticleId));
+            }
+
             if (objectIds != null && objectIds.Any())
+            {
                 query = query.Where(x => objectIds.Contains(x.ObjectId));
+            }
+
             if (objectCodes != null && objectCodes.Any())
+            {
                 query = query.Where(x => objectCodes.Contains(x.ObjectCode));
+            }
+
             if (!string.IsNullOrEmpty(q.RelationType))
+            {
                 query = query.Where(x => x.RelationType == q.RelationType);
+            }
+
             if (q.IsPublish.HasValue)
+            {
                 query = query.Where(x => x.IsPublish == q.IsPublish);
+            }
+
             if (q.IsGetPublishStartDate == true)
+            {
                 query = query.Where(x => x.PublishStartDate != null && x.PublishStartDate <= DateTime.UtcNow);
+            }
+
             if (q.PublishOnDate.HasValue)
-                query = query.Where(x => x.PublishOnDate!.Value.Date == q.PublishOnDate.Value.Date);
+            {
+                query = query.Where(x => x.PublishOnDate.Value.Date == q.PublishOnDate.Value.Date);
+            }
+
             if (q.PublishOnDateFrom.HasValue)
+            {
                 query = query.Where(x => x.PublishOnDate >= q.PublishOnDateFrom);
+            }
+
             if (q.PublishOnDateTo.HasValue)
+            {
                 query = query.Where(x => x.PublishOnDate <= q.PublishOnDateTo);
+            }
+
             if (q.PublishStartDate.HasValue)
-                query = query.Where(x => x.PublishStartDate!.Value.Date == q.PublishStartDate.Value.Date);
+            {
+                query = query.Where(x => x.PublishStartDate.Value.Date == q.PublishStartDate.Value.Date);
+            }
+
             if (q.PublishStartDateFrom.HasValue)
+            {
                 query = query.Where(x => x.PublishStartDate >= q.PublishStartDateFrom);
+            }
+
             if (q.PublishStartDateTo.HasValue)
+            {
                 query = query.Where(x => x.PublishStartDate <= q.PublishStartDateTo);
+            }
+
             if (q.PublishEndDate.HasValue)
-                query = query.Where(x => x.PublishEndDate!.Value.Date == q.PublishEndDate.Value.Date);
+            {
+                query = query.Where(x => x.PublishEndDate.Value.Date == q.PublishEndDate.Value.Date);
+            }
+
             if (q.PublishEndDateFrom.HasValue)
+            {
                 query = query.Where(x => x.PublishEndDate >= q.PublishEndDateFrom);
+            }
+
             if (q.PublishEndDateTo.HasValue)
+            {
                 query = query.Where(x => x.PublishEndDate <= q.PublishEndDateTo);
+            }
+
             if (!string.IsNullOrEmpty(q.ArticleTitle))
+            {
                 query = query.Where(x => NewsMngDbContext.JsonValue(x.RelatedObjJson, "$.ObjectName").Contains(q.ArticleTitle));
+            }
+
             return query;
         }
 
@@ -226,7 +276,7 @@ namespace GALREVAN.NewsMng.Business
         }
 
         private async Task<IEnumerable<ArticleCategoryRelationEntity>> RemoveAsync(
-            System.Linq.Expressions.Expression<Func<ArticleCategoryRelationEntity, bool>> predicate)
+            Expression<Func<ArticleCategoryRelationEntity, bool>> predicate)
         {
             var removed = await _dbContext.ArticleCategoryRelations.Where(predicate).ToListAsync();
             _dbContext.ArticleCategoryRelations.RemoveRange(removed);

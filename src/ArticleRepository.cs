@@ -1,6 +1,7 @@
 using GALREVAN.FileManagementService.Business;
 using GALREVAN.FileManagementService.Entities;
 using GALREVAN.FileManagementService.Models;
+using GALREVAN.NewsMng.Business.Constants;
 using GALREVAN.Framework.Business;
 using GALREVAN.Framework.Common;
 using GALREVAN.NewsMng.Business.Models;
@@ -13,8 +14,6 @@ namespace GALREVAN.NewsMng.Business
     /// </summary>
     public class ArticleRepository : IArticleRepository
     {
-        private const string ArticleType = "news-article";
-
         private readonly INodeService _nodeService;
         private readonly IWorkContentService _workContentService;
         private readonly IArticleModelFactory _articleModelFactory;
@@ -80,7 +79,7 @@ namespace GALREVAN.NewsMng.Business
             bool createNewWorkContentVersion, RequestUser actor)
         {
             var node = await _articleModelFactory.ConvertToEntity(article);
-            node.Type = string.IsNullOrEmpty(node.Type) ? ArticleType : node.Type;
+            node.Type = string.IsNullOrEmpty(node.Type) ? ObjectTypeConstants.ArticleType : node.Type;
             var saved = (await _nodeService.SaveAsync(applicationId, new[] { node }, false, actor)).First();
 
             if (createNewWorkContentVersion)
@@ -151,7 +150,7 @@ namespace GALREVAN.NewsMng.Business
                 ParentId = queryModel.ParentId,
                 Types = queryModel.Types != null && queryModel.Types.Count > 0
                     ? queryModel.Types
-                    : new List<string>() { string.IsNullOrEmpty(queryModel.Type) ? ArticleType : queryModel.Type },
+                    : new List<string>() { string.IsNullOrEmpty(queryModel.Type) ? ObjectTypeConstants.ArticleType : queryModel.Type },
                 Codes = queryModel.Codes,
                 IsPublish = queryModel.IsPublish,
                 IncludeFile = false,

@@ -25,8 +25,8 @@ namespace GALREVAN.NewsMng.Db
         public static string JsonValue(string json, string path) => throw new NotSupportedException();
 
         /// <summary>
-        /// The repositories read without tracking and attach what they change, so a save leaves
-        /// nothing tracked for the next call in the same scope.
+        /// Some reads are not tracked and attach what they change, so a save leaves nothing
+        /// tracked for the next call in the same scope.
         /// </summary>
         public override async Task<int> SaveChangesAsync(bool acceptAllChangesOnSuccess, CancellationToken cancellationToken = default)
         {

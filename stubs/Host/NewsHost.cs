@@ -72,8 +72,6 @@ namespace GALREVAN.NewsMng.Host
 
         public IConfiguration Configuration { get; }
 
-        public IServiceProvider Services => _provider;
-
         /// <summary>
         /// Reads appsettings.json beside the program; the given settings override it.
         /// </summary>
