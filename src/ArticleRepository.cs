@@ -1,9 +1,9 @@
 using GALREVAN.FileManagementService.Business;
 using GALREVAN.FileManagementService.Entities;
 using GALREVAN.FileManagementService.Models;
-using GALREVAN.NewsMng.Business.Constants;
 using GALREVAN.Framework.Business;
 using GALREVAN.Framework.Common;
+using GALREVAN.NewsMng.Business.Constants;
 using GALREVAN.NewsMng.Business.Models;
 
 namespace GALREVAN.NewsMng.Business
