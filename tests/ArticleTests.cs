@@ -104,6 +104,9 @@ public sealed class ArticleTests : IDisposable
 
         var fund = await funds.FindByArticleAsync(_app, published.Id);
         Assert.Equal((true, StatusEnum.WaitingForPublish, "Pub"), (fund.ArticleIsPublish, fund.StatusObj, fund.ArticleTitle));
+        await funds.SaveDetailAsync(_app, fund.Id, new RoyaltyFundDetailUpdateRequestModel { TotalAmount = 100 }, TestHost.Actor);
+        await Save(new ArticleUpdateRequestModel { Id = published.Id, Title = "Pub", SeoUri = "pub", Status = StatusEnum.Published, IsPublish = true });
+        Assert.Equal(100, (await funds.FindByArticleAsync(_app, published.Id)).TotalAmount);
 
         await Save(new ArticleUpdateRequestModel { Id = published.Id, Title = "Pub", SeoUri = "pub", Status = StatusEnum.Draft });
 

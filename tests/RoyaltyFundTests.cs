@@ -41,7 +41,7 @@ public class RoyaltyFundTests
         Assert.Equal(2, (await svc.ListAllAsync(app, new RoyaltyFundQueryModel { ListTextSearch = new() { "Hue", "Nang" } })).Count());
         var page = await svc.GetAllAsync(app, new RoyaltyFundQueryModel { PageSize = 2 });
         Assert.Equal((3, 2, 1), (page.TotalRecords, page.TotalPages, page.CurrentPage));
-        Assert.Equal(new[] { "Flood in Hue, updated", "Flood in Da Nang" }, page.Content.Select(x => x.ArticleTitle));
+        Assert.Equal(new[] { "Football", "Flood in Da Nang" }, page.Content.Select(x => x.ArticleTitle));
 
         var patched = await svc.PatchUpdateAsync(app, new RoyaltyFundPatchUpdateRequest { Id = first.Id, ArticleMainCategoryName = "Weather" }, TestHost.Actor);
         Assert.Equal(("Weather", "Flood in Hue, updated", StatusEnum.Published), (patched.ArticleMainCategoryName, patched.ArticleTitle, patched.StatusObj));
@@ -77,6 +77,7 @@ public class RoyaltyFundTests
         Assert.Equal(2, (await svc.ListAllAsync(app, new RoyaltyFundQueryModel { GetDetails = true })).Single().RoyaltyFundDetails.Count);
         Assert.Empty((await svc.GetAllAsync(app, new RoyaltyFundQueryModel())).Content.Single().RoyaltyFundDetails);
 
+        Assert.Equal("NotPermitUpdateRoyaltyFundDetail", (await Assert.ThrowsAsync<ArgumentException>(() => svc.DeleteDetailAsync(app, fund.Id, details[1].Id, other))).Message);
         Assert.Single(await svc.DeleteDetailAsync(app, fund.Id, details[1].Id, TestHost.Actor));
         stored = await svc.FindAsync(app, fund.Id);
         Assert.Equal((2.0, 150.0), (stored.TotalRoyaltyCoefficient, stored.TotalAmount));

@@ -43,10 +43,10 @@ namespace GALREVAN.NewsMng.Business.Implementation
 
 			var sort = string.Empty;
 			// With no sort given, or the default "-LastModifiedOnDate", the query is ordered by
-			// that date ascending and an empty sort string is passed on.
+			// that date descending and an empty sort string is passed on.
 			if(string.IsNullOrWhiteSpace(queryModel.Sort)|| queryModel.Sort.Equals("-LastModifiedOnDate"))
 			{
-				query = query.OrderBy(x => x.LastModifiedOnDate);
+				query = query.OrderByDescending(x => x.LastModifiedOnDate);
 			}
 			else
 			{
@@ -165,6 +165,7 @@ namespace GALREVAN.NewsMng.Business.Implementation
 					isNewField = true;
 					entity.ApplicationId = applicationId;
 					entity.Id = model.Id;
+					entity.CreateTracking(actorId);
 				}
 
 				if (!string.IsNullOrWhiteSpace(model.ArticleTitle))

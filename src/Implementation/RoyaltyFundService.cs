@@ -158,10 +158,12 @@ namespace GALREVAN.NewsMng.Business.Implementation
         {
             var royalty = await FindAsync(applicationId, royaltyFundId);
             if (royalty == null) throw new ArgumentException(IRoyaltyFundRepository.Message_RoyaltyFundNotFound);
+            royalty.RoyaltyFundDetails ??= new System.Collections.Generic.List<RoyaltyFundDetail>();
             
             var royaltyDetail = royalty.RoyaltyFundDetails.FirstOrDefault(x => x.Id == royaltyFundDetailId);
             if (royaltyDetail != null)
             {
+                if (royaltyDetail.CreatedByUserId != actor.UserId) throw new ArgumentException(IRoyaltyFundRepository.Message_NotPermitUpdateRoyaltyFundDetail);
                 royalty.RoyaltyFundDetails.Remove(royaltyDetail);
             }
             

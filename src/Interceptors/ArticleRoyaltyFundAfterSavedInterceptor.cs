@@ -37,6 +37,8 @@ namespace GALREVAN.NewsMng.Business.Interceptors
 			{
 				if (updatedNodeEntity.StatusObj == StatusEnum.Published)
 				{
+					// A fund that already exists keeps its totals, details, status and metadata.
+					var royaltyFund = await _royaltyFundService.FindByArticleAsync(applicationId, updatedNodeEntity.Id);
 					var royaltyFundCreateRequestModel = new RoyaltyFundUpdateRequestModel()
 					{
 						Id = GuidUtils.GenerateGuidFromString($"{applicationId}-{nameof(RoyaltyFundEntity)}-{updatedNodeEntity.Id}"),
@@ -49,14 +51,15 @@ namespace GALREVAN.NewsMng.Business.Interceptors
 						ArticleAuthors = updatedNodeEntity.Authors?.ToList(),
 						ArticleIsPublish = true,
 						ArticlePublishOnDate = updatedNodeEntity.PublishOnDate,
-						TotalAmount = 0,
-						TotalRoyaltyCoefficient = 0,
-						StatusObj = StatusEnum.WaitingForPublish,
-						RoyaltyFundDetails = new List<Entities.RoyaltyFundDetail>(),
-						MetadataContentObjs = new List<Framework.Entities.Metadata.MetaField>()
+						TotalAmount = royaltyFund?.TotalAmount ?? 0,
+						TotalRoyaltyCoefficient = royaltyFund?.TotalRoyaltyCoefficient ?? 0,
+						StatusObj = royaltyFund?.StatusObj ?? StatusEnum.WaitingForPublish,
+						RoyaltyFundDetails = royaltyFund?.RoyaltyFundDetails ?? new List<Entities.RoyaltyFundDetail>(),
+						MetadataContentObjs = royaltyFund?.MetadataContentObjs ?? new List<Framework.Entities.Metadata.MetaField>(),
+						MetaContentType = royaltyFund?.MetaContentType
 					};
 
-					//add new royalty
+					//add new royalty, or update the existing one
 					await _royaltyFundService.SaveAsync(applicationId, royaltyFundCreateRequestModel, actor);
 				} 
 				else
