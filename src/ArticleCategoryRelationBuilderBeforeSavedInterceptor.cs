@@ -135,12 +135,12 @@ namespace GALREVAN.NewsMng.Business
             //make it pure here. In fact we already have values of relation.RelatedObject
             articleObjectRelation.RelatedObj2 = new RelatedObj()
             {
-                ObjectId = relation.RelatedObj2.ObjectId,
-                ObjectContent = relation.RelatedObj2.ObjectContent,
-                ObjectCode = relation.RelatedObj2.ObjectCode,
-                ObjectName = relation.RelatedObj2.ObjectName,
-                ObjectType = relation.RelatedObj2.ObjectType,
-                ObjectKeyword = relation.RelatedObj2.ObjectKeyword,
+                ObjectId = relation.RelatedObj2?.ObjectId,
+                ObjectContent = relation.RelatedObj2?.ObjectContent,
+                ObjectCode = relation.RelatedObj2?.ObjectCode,
+                ObjectName = relation.RelatedObj2?.ObjectName,
+                ObjectType = relation.RelatedObj2?.ObjectType,
+                ObjectKeyword = relation.RelatedObj2?.ObjectKeyword,
             };
             return articleObjectRelation;
         }

@@ -103,12 +103,12 @@ namespace GALREVAN.NewsMng.Business.Interceptors
                 },
                 RelatedObj2 = new Framework.Entities.RelatedObj()
                 {
-                    ObjectId = relation.RelatedObj2.ObjectId,
-                    ObjectContent = relation.RelatedObj2.ObjectContent,
-                    ObjectCode = relation.RelatedObj2.ObjectCode,
-                    ObjectName = relation.RelatedObj2.ObjectName,
-                    ObjectType = relation.RelatedObj2.ObjectType,
-                    ObjectKeyword = relation.RelatedObj2.ObjectKeyword
+                    ObjectId = relation.RelatedObj2?.ObjectId,
+                    ObjectContent = relation.RelatedObj2?.ObjectContent,
+                    ObjectCode = relation.RelatedObj2?.ObjectCode,
+                    ObjectName = relation.RelatedObj2?.ObjectName,
+                    ObjectType = relation.RelatedObj2?.ObjectType,
+                    ObjectKeyword = relation.RelatedObj2?.ObjectKeyword
                 }
             };
             return result;
