@@ -89,5 +89,7 @@ public class TrackingTests
         Assert.Equal(2, (await Save(latest)).SortOrder);
         Assert.Equal("v2 edited", (await svc.FindLastestByNodeAsync(app, node)).Content);
         Assert.Equal(0, (await Save(new WorkContentEntity { FkNodeId = Guid.NewGuid() })).SortOrder);
+        var batch = await svc.SaveAsync(app, new[] { new WorkContentEntity { FkNodeId = node }, new WorkContentEntity { FkNodeId = node } }, TestHost.Actor.UserId);
+        Assert.Equal(new[] { 3, 4 }, batch.Select(x => x.SortOrder));
     }
 }

@@ -22,10 +22,11 @@ namespace GALREVAN.NewsMng.Business.WorkContents
 
             // Vấn dề đặt ra khi cần gom tất cả thành Entity WorkContent, do cần ánh xạ nhanh các sortOrder chung với nodeId
             // => vì vậy phải duyệt Entity
+            var sortOrdersInCall = new Dictionary<Guid, int>();
             foreach (var workContent in workContents)
             {
-                // Items are handled one by one against stored data, so two new items in one call
-                // for the same node get the same sort order.
+                // Items are handled one by one against stored data; a new item then goes after the
+                // new items of this call for the same node, which are not stored yet.
                 var workContentId = await FindLastestByNodeAsync(applicationId, workContent.FkNodeId);
                 if (workContentId == null)
                 {
@@ -56,6 +57,15 @@ namespace GALREVAN.NewsMng.Business.WorkContents
                             workContent.SortOrder = extWorkContent.SortOrder + 1;
                         }
                     }
+                }
+
+                if (workContent.Id != workContentId?.Id)
+                {
+                    if (sortOrdersInCall.TryGetValue(workContent.FkNodeId, out var lastSortOrder))
+                    {
+                        workContent.SortOrder = Math.Max(workContent.SortOrder, lastSortOrder + 1);
+                    }
+                    sortOrdersInCall[workContent.FkNodeId] = workContent.SortOrder;
                 }
             }
 
