@@ -64,6 +64,10 @@ public class TrackingTests
         Assert.Equal(3, views[a.Id.ToString()]);
         Assert.Equal(7, views[b.Id.ToString()]);
         Assert.All(saved, x => Assert.Equal(day, x.CreatedOnDate));
+
+        BetaAnalyticsDataClient.RecordedPageViews.Enqueue((day.AddDays(2), $"/a-{app:N}", int.MaxValue));
+        BetaAnalyticsDataClient.RecordedPageViews.Enqueue((day.AddDays(2), $"/a-{app:N}", 1));
+        await Assert.ThrowsAsync<OverflowException>(() => scope.Get<IArticleTrackingService>().SaveAsync(app, new ArticleTrackingRequestModel { DateTracking = day.AddDays(2) }, TestHost.Actor));
     }
 
     [Fact]

@@ -19,8 +19,7 @@ public class ArticleTrackingService:IArticleTrackingService
     }
     
     /// <summary>
-    /// The list from GetDataTracking may be null when the report fails; it is passed to the
-    /// repository unchanged.
+    /// A failure of the report reaches the caller, and nothing is saved.
     /// </summary>
     public virtual async Task<IEnumerable<ObjectTrackingEntity>> SaveAsync(Guid applicationId, ArticleTrackingRequestModel model,
         RequestUser actor)
@@ -39,8 +38,7 @@ public class ArticleTrackingService:IArticleTrackingService
         {
             // Construye la ruta absoluta del archivo JSON de credenciales
             var credentialsPath = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory,
-                        "..\\..\\..\\"))
-                    + "ga-credentials.json";
+                        "..", "..", "..", "ga-credentials.json"));
 
             // Configura la autenticación de Google
             var googleConfig = new BetaAnalyticsDataClientBuilder
@@ -68,7 +66,7 @@ public class ArticleTrackingService:IArticleTrackingService
                 }
             };
             var response = await client.RunReportAsync(request);
-            // A null response gives null, the same result as a failed request.
+            // A null response gives null, and nothing is saved.
             if (response is null)
             {
                 return null;
@@ -105,7 +103,7 @@ public class ArticleTrackingService:IArticleTrackingService
                     if (!string.IsNullOrEmpty(value))
                     {
                         // Convert.ToInt32 throws on values beyond int range, which the catch below
-                        // turns into null.
+                        // passes on.
                         articleTracking.PageViews = Convert.ToInt32(value);
                     }
                 }
@@ -126,7 +124,7 @@ public class ArticleTrackingService:IArticleTrackingService
         }
         catch (Exception)
         {
-            return null;
+            throw;
         }
     }
 }

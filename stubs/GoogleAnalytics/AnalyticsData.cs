@@ -31,7 +31,7 @@ namespace Google.Analytics.Data.V1Beta
             {
                 var row = new Row();
                 row.DimensionValues.Add(new DimensionValue { Value = page.Key });
-                row.MetricValues.Add(new MetricValue { Value = page.Sum(x => x.Views).ToString(CultureInfo.InvariantCulture) });
+                row.MetricValues.Add(new MetricValue { Value = page.Sum(x => (long)x.Views).ToString(CultureInfo.InvariantCulture) });
                 response.Rows.Add(row);
             }
 
