@@ -180,9 +180,9 @@ namespace GALREVAN.NewsMng.Business
         {
             var data = await FindAsync(applicationId, id);
 
-            // Only an explicit true counts as published. Null or false gives null. FindAsync must
-            // not return null here.
-            if (data.IsPublish.HasValue)
+            // Only an explicit true counts as published. Null or false, or no such article, gives
+            // null.
+            if (data != null && data.IsPublish.HasValue)
             {
                 if (data.IsPublish.Value)
                 {
@@ -1273,11 +1273,9 @@ namespace GALREVAN.NewsMng.Business
 
                     if (diff?.TotalSeconds > timeToLockArticleSeconds)
                     {
-                        // Only the returned copy is marked unlocked. The stored row is updated by
-                        // the enqueued LockAsync job.
-                        exist.IsLocking = false;
-                        await LockAsync(applicationId, id, actor);
-                        return exist;
+                        // The actor takes the lock. The stored row is updated by the enqueued
+                        // LockAsync job.
+                        return await LockAsync(applicationId, id, actor);
                     }
                 }
             }

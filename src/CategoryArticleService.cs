@@ -46,7 +46,7 @@ namespace GALREVAN.NewsMng.Business
             var result = await _articleService.FindAsync(applicationId, id);
 
             // IsPublish is nullable, so an article with no publish state counts as unpublished.
-            if(result.IsPublish != null)
+            if(result != null && result.IsPublish != null)
             {
                 if (result.IsPublish == true)
                     return result;
@@ -78,7 +78,7 @@ namespace GALREVAN.NewsMng.Business
             };
 
             var result = (await _articleService.GetAllAsync(applicationId, articleQueryModel));
-            return null;
+            return result.AutoMap<ArticleResponseModel, ArticleBaseModel>();
         }
 
         public Task<Pagination<ArticleBaseModel>> GetArticlesByCategoryAsync(Guid applicationId, Guid categoryId, int numberOfArticles)

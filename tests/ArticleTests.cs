@@ -208,6 +208,7 @@ public sealed class ArticleTests : IDisposable
         Assert.Equal(published.Id, Assert.Single((await Articles.GetPublishedArticlesAsync(_app, new PublishedArticleQueryModel())).Content).Id);
         var service = (ArticleService)Articles;
         Assert.Null(await service.FindPublishedArticleAsync(_app, draft.Id));
+        Assert.Null(await service.FindPublishedArticleAsync(_app, Guid.NewGuid()));
         Assert.Equal(published.Id, (await service.FindPublishedArticleAsync(_app, published.Id)).Id);
     }
 
@@ -289,7 +290,7 @@ public sealed class ArticleTests : IDisposable
         Assert.True((await Articles.CheckLockAsync(_app, article.Id, other)).IsLocking);
 
         await Task.Delay(TimeSpan.FromSeconds(3.5));
-        Assert.False((await Articles.CheckLockAsync(_app, article.Id, other)).IsLocking);
+        Assert.True((await Articles.CheckLockAsync(_app, article.Id, other)).IsLocking);
         await TestHost.WaitUntil(async () => await LockedBy() == other.UserId);
     }
 
