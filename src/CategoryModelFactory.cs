@@ -32,7 +32,7 @@ namespace GALREVAN.NewsMng.Business
                 Type = node.Type,
                 StatusObj = node.StatusObj,
                 Order = node.SortOrder,
-                IsActive = node.IsDeleted,
+                IsActive = !node.IsDeleted,
                 MetaContentType = node.MetaContentType,
                 MetadataContentObjs = node.MetadataContentObj,
             };
@@ -97,7 +97,7 @@ namespace GALREVAN.NewsMng.Business
                 Type = node.Type,
                 StatusObj = node.StatusObj,
                 Order = node.SortOrder,
-                IsActive = node.IsDeleted,
+                IsActive = !node.IsDeleted,
                 MetaContentType = node.MetaContentType,
                 MetadataContentObjs = node.MetadataContentObj,
                 IsSearchable = node.IsSearchable,
@@ -185,7 +185,7 @@ namespace GALREVAN.NewsMng.Business
                 ParentId = category.ParentId,
                 StatusObj = category.StatusObj,
                 SortOrder = category.Order.GetValueOrDefault(),
-                IsDeleted = category.IsActive,
+                IsDeleted = !category.IsActive,
                 MetaContentType = category.MetaContentType,
                 MetadataContentObj = category.MetadataContentObjs,
                 IsSearchable = category.IsSearchable

@@ -30,7 +30,7 @@ namespace GALREVAN.NewsMng.Business
             var newsEvent = new NewsEventResponseModel
             {
                 StatusObj = node.StatusObj,
-                IsActive = node.IsDeleted,
+                IsActive = !node.IsDeleted,
                 MetaContentType = node.MetaContentType,
                 MetadataContentObjs = node.MetadataContentObj
             };
@@ -80,7 +80,7 @@ namespace GALREVAN.NewsMng.Business
             {
                 StatusObj = node.StatusObj,
                 Order = node.SortOrder,
-                IsActive = node.IsDeleted,
+                IsActive = !node.IsDeleted,
                 MetaContentType = node.MetaContentType,
                 MetadataContentObjs = node.MetadataContentObj
             };
@@ -140,7 +140,7 @@ namespace GALREVAN.NewsMng.Business
                 ParentId = newsEvent.ParentId,
                 StatusObj = newsEvent.StatusObj,
                 SortOrder = newsEvent.Order ?? 0,
-                IsDeleted = newsEvent.IsActive,
+                IsDeleted = !newsEvent.IsActive,
 
                 MetaContentType = newsEvent.MetaContentType,
                 MetadataContentObj = newsEvent.MetadataContentObjs

@@ -20,12 +20,14 @@ public class CategoryTests
         var parent = Category("news");
         parent.SeoUri = "/news";
         parent.PageContentId = Guid.NewGuid();
+        parent.IsActive = true;
 
         var savedParent = await svc.SaveAsync(app, parent, TestHost.Actor);
         var batch = (await svc.SaveAsync(app, new[] { Category("sport", savedParent.Id), Category("world", savedParent.Id) }, TestHost.Actor)).ToList();
 
         var found = await svc.FindAsync(app, savedParent.Id);
-        Assert.Equal(("Title news", "/news", parent.PageContentId), (found.Title, found.SeoUri, found.PageContentId));
+        Assert.Equal(("Title news", "/news", parent.PageContentId, true, true), (found.Title, found.SeoUri, found.PageContentId, found.IsActive, savedParent.IsActive));
+        Assert.False((await scope.Get<INodeService>().FindAsync(app, savedParent.Id)).IsDeleted);
         Assert.Equal(batch[1].Id, (await svc.FindByCodeAsync(app, "world")).Id);
         Assert.Equal(new HashSet<Guid> { savedParent.Id, batch[1].Id }, (await svc.ListByIds(app, new[] { batch[1].Id, savedParent.Id, Guid.NewGuid() })).Select(x => x.Id).ToHashSet());
     }
@@ -127,19 +129,20 @@ public class CategoryTests
         var request = new NewsEventUpdateRequestModel
         {
             Id = Guid.NewGuid(), Code = "cup", Name = "Cup", Title = "World cup", SeoUri = "/cup", SeoTitle = "Cup 2026",
-            PageContentId = Guid.NewGuid(), PageContentUri = "/pages/cup", Order = 3
+            PageContentId = Guid.NewGuid(), PageContentUri = "/pages/cup", Order = 3, IsActive = true
         };
 
         var node = factory.ConvertToEntity(request);
 
         Assert.Equal(request.PageContentId.ToString(), node.MetadataObj.Single(x => x.FieldName == "PageContentId").FieldValues);
         Assert.Equal("/cup", node.MetadataObj.Single(x => x.FieldName == "SeoUri").FieldValues);
+        Assert.False(node.IsDeleted);
         var savedNode = (await nodes.SaveAsync(app, new[] { node }, false, TestHost.Actor)).Single();
         var fromFull = factory.ConvertToModel(savedNode);
         var model = factory.ConvertToModel(await nodes.FindAsync(app, request.Id));
         Assert.Equal((request.Id, "cup", "World cup", "Cup 2026", request.PageContentId, "/pages/cup", 3),
             (model.Id, model.Code, model.Title, model.SeoTitle, model.PageContentId, model.PageContentUri, model.Order));
-        Assert.Equal((request.Id, "/cup", request.PageContentId), (fromFull.Id, fromFull.SeoUri, fromFull.PageContentId));
+        Assert.Equal((request.Id, "/cup", request.PageContentId, true, true), (fromFull.Id, fromFull.SeoUri, fromFull.PageContentId, fromFull.IsActive, model.IsActive));
         Assert.Null(factory.ConvertToModel(await nodes.FindAsync(app, Guid.NewGuid())));
     }
 }
