@@ -18,7 +18,7 @@ using Xunit;
 
 namespace GALREVAN.NewsMng.Business.Tests;
 
-/// <summary>Jobs 2-10 and 16: IArticleService through the module as the host joins it.</summary>
+/// <summary>IArticleService through the module as the host joins it.</summary>
 public sealed class ArticleTests : IDisposable
 {
     private readonly Guid _app = Guid.NewGuid();

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GALREVAN.NewsMng.Business.Tests;
 
-/// <summary>Jobs 11 and 12: categories and news events through the services as the host joins them.</summary>
+/// <summary>Categories and news events through the services as the host joins them.</summary>
 public class CategoryTests
 {
     private static CategoryUpdateRequestModel Category(string code, Guid? parentId = null, string type = "news-category", bool? publish = null) =>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GALREVAN.NewsMng.Business.Tests;
 
-/// <summary>Job 20: relation groups on models, media-file relations, text helpers.</summary>
+/// <summary>Relation groups on models, media-file relations, text helpers.</summary>
 public class HelperTests
 {
     private static ArticleObjectRelation Relation(string type) => new() { ObjectId = Guid.NewGuid(), RelationType = type };

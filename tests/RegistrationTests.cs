@@ -3,7 +3,7 @@ using Xunit;
 
 namespace GALREVAN.NewsMng.Business.Tests;
 
-/// <summary>Job 1: the host registers the module and resolves every service it offers.</summary>
+/// <summary>The host registers the module and resolves every service it offers.</summary>
 public class RegistrationTests
 {
     [Fact]

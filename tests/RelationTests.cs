@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GALREVAN.NewsMng.Business.Tests;
 
-/// <summary>Job 13: article relations in the module's database.</summary>
+/// <summary>Article relations in the module's database.</summary>
 public class RelationTests
 {
     private static ArticleObjectRelationRequestModel Rel(Guid article, string type, int order, string title = "A title") => new()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GALREVAN.NewsMng.Business.Tests;
 
-/// <summary>Jobs 14 and 15: royalty funds and their details in the module's database.</summary>
+/// <summary>Royalty funds and their details in the module's database.</summary>
 public class RoyaltyFundTests
 {
     private static RoyaltyFundUpdateRequestModel Fund(string title, StatusEnum status, int month, int day) => new()

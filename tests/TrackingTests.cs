@@ -9,7 +9,7 @@ using Xunit;
 
 namespace GALREVAN.NewsMng.Business.Tests;
 
-/// <summary>Jobs 17, 18, 19: page-view tracking and work-content versions.</summary>
+/// <summary>Page-view tracking and work-content versions.</summary>
 public class TrackingTests
 {
     /// <summary>Stores two articles and records one day's views on them and on an unknown address.</summary>
