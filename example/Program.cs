@@ -65,8 +65,8 @@ try
         x.SaveAsync(app, new NewsTrackingRequestModel { StartDate = day, EndDate = day }, editor));
     foreach (var row in tracked)
         Console.WriteLine($"Tracked {day:yyyy-MM-dd}: \"{row.ObjectName}\" {row.PageViews} page views");
-    var views = await Call<IArticleService, IEnumerable<ArticleResponseModel>>(x => x.UpdatePageViewsAsync(app, day, editor));
-    Console.WriteLine($"Page views of the article: {views.Single().PageViews}");
+    var updated = await Call<IArticleService, IEnumerable<ArticleResponseModel>>(x => x.UpdatePageViewsAsync(app, day, editor));
+    Console.WriteLine($"Page views of the article: {updated.Single().PageViews}");
 
     var locked = await Call<IArticleService, ArticleResponseModel>(x => x.CheckLockAsync(app, article.Id, editor));
     await WaitFor(() => Call<IArticleService, ArticleResponseModel>(x => x.FindAsync(app, article.Id)), x => x.IsLocking == true);

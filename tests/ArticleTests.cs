@@ -231,18 +231,18 @@ public sealed class ArticleTests : IDisposable
         await RelationsAfterJob(published.Id, 2);
         await RelationsAfterJob(draft.Id, 1);
         await RelationsAfterJob(third.Id, 2);
-        var both = new[] { published.Id, draft.Id, third.Id }.OrderBy(x => x);
+        var inCategory = new[] { published.Id, draft.Id, third.Id }.OrderBy(x => x);
 
         Assert.Equal(published.Id, Assert.Single((await Articles.GetArticlesByCategoryAsync(_app, category.Id, new PublishedArticleQueryModel())).Content).Id);
-        Assert.Equal(both, (await Articles.GetArticlesByCategoryAsync(_app, category.Id, 10)).Content.Select(x => x.Id).OrderBy(x => x));
-        Assert.Equal(both, (await Articles.GetArticlesByCategoryAsync(_app, "tech", new ArticleObjectRelationQueryModel())).Content.Select(x => x.Id).OrderBy(x => x));
-        Assert.Equal(both, (await Articles.GetArticleIdsByCategoryAsync(_app, category.Id, new ArticleObjectRelationQueryModel())).OrderBy(x => x));
+        Assert.Equal(inCategory, (await Articles.GetArticlesByCategoryAsync(_app, category.Id, 10)).Content.Select(x => x.Id).OrderBy(x => x));
+        Assert.Equal(inCategory, (await Articles.GetArticlesByCategoryAsync(_app, "tech", new ArticleObjectRelationQueryModel())).Content.Select(x => x.Id).OrderBy(x => x));
+        Assert.Equal(inCategory, (await Articles.GetArticleIdsByCategoryAsync(_app, category.Id, new ArticleObjectRelationQueryModel())).OrderBy(x => x));
         Assert.Equal(new[] { published.Id, third.Id }.OrderBy(x => x), (await Articles.GetArticlesByNewsEventAsync(_app, newsEvent, new ArticleObjectRelationQueryModel())).Content.Select(x => x.Id).OrderBy(x => x));
 
         var secondPage = await Articles.GetArticlesByCategoryAsync(_app, category.Id, new ArticleObjectRelationQueryModel { PageSize = 2, CurrentPage = 2 });
         var firstPage = await Articles.GetArticlesByCategoryAsync(_app, category.Id, new ArticleObjectRelationQueryModel { PageSize = 2, CurrentPage = 1 });
         Assert.Equal((2, 2, 3), (secondPage.CurrentPage, secondPage.TotalPages, secondPage.TotalRecords));
-        Assert.Equal(both, firstPage.Content.Concat(secondPage.Content).Select(x => x.Id).OrderBy(x => x));
+        Assert.Equal(inCategory, firstPage.Content.Concat(secondPage.Content).Select(x => x.Id).OrderBy(x => x));
         var eventPage = await Articles.GetArticlesByNewsEventAsync(_app, newsEvent, new ArticleObjectRelationQueryModel { PageSize = 1, CurrentPage = 2 });
         Assert.Equal((2, 2, 2, 1), (eventPage.CurrentPage, eventPage.TotalPages, eventPage.TotalRecords, eventPage.Content.Count()));
 

@@ -81,7 +81,7 @@ public class TrackingTests
         async Task<WorkContentEntity> Save(WorkContentEntity version) => (await svc.SaveAsync(app, new[] { version }, TestHost.Actor.UserId)).Single();
 
         var orders = new List<int>();
-        WorkContentEntity latest = null!;
+        WorkContentEntity latest = null;
         for (var i = 0; i < 3; i++)
         {
             latest = await Save(new WorkContentEntity { FkNodeId = node, Content = $"v{i}" });
