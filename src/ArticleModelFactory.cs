@@ -386,11 +386,11 @@ namespace GALREVAN.NewsMng.Business
             articleModel.WorkflowStateColor = fields.GetMetaFieldValue("WorkflowStateColor");
             articleModel.ImageTitleDescription = fields.GetMetaFieldValue("ImageTitleDescription");
             // Stored as text from a short. A value outside -32768..32767 throws OverflowException.
-            articleModel.IsLiveShow = string.IsNullOrEmpty(isLiveShow) ? (short)0 : short.Parse(isLiveShow);
+            articleModel.IsLiveShow = string.IsNullOrEmpty(isLiveShow) ? 0 : short.Parse(isLiveShow);
             // Parsed as a short and then widened to int. For example, "3" becomes 3, while "40000"
             // throws even though it would fit in an int.
-            articleModel.LockStatus = string.IsNullOrEmpty(lockStatus) ? null : (int)(short.Parse(lockStatus));
-            articleModel.LayoutRenderType = string.IsNullOrEmpty(layoutRenderType) ? null : (int?)short.Parse(layoutRenderType);
+            articleModel.LockStatus = string.IsNullOrEmpty(lockStatus) ? null : short.Parse(lockStatus);
+            articleModel.LayoutRenderType = string.IsNullOrEmpty(layoutRenderType) ? null : short.Parse(layoutRenderType);
             articleModel.Audio = fields.GetMetaFieldValue("Audio");
             // bool.Parse ignores case, so both "True" and "true" read back as true. Any other
             // non-empty text throws.
@@ -538,9 +538,9 @@ namespace GALREVAN.NewsMng.Business
             var numberOfMobileVisited = fields.GetMetaFieldValue("NumberOfMobileVisited");
             var numberOfDownload = fields.GetMetaFieldValue("NumberOfDownload");
 
-            entity.NumberOfVisited = string.IsNullOrEmpty(numberOfVisited) ? (int?)null : int.Parse(numberOfVisited);
-            entity.NumberOfMobileVisited = string.IsNullOrEmpty(numberOfMobileVisited) ? (int?)null : int.Parse(numberOfMobileVisited);
-            entity.NumberOfDownload = string.IsNullOrEmpty(numberOfDownload) ? (int?)null : int.Parse(numberOfDownload);
+            entity.NumberOfVisited = string.IsNullOrEmpty(numberOfVisited) ? null : int.Parse(numberOfVisited);
+            entity.NumberOfMobileVisited = string.IsNullOrEmpty(numberOfMobileVisited) ? null : int.Parse(numberOfMobileVisited);
+            entity.NumberOfDownload = string.IsNullOrEmpty(numberOfDownload) ? null : int.Parse(numberOfDownload);
         }
         private void SetVisitAnalysisInfoForMetadata(List<MetaField> fields, IVisitAnalysisEntity entity)
         {
@@ -561,13 +561,13 @@ namespace GALREVAN.NewsMng.Business
             // Absence maps to 0 while the writer stores null for a null PageViews. A null
             // PageViews saved and reloaded therefore comes back as 0.
             entity.PageViews = !string.IsNullOrEmpty(pageViews) ? int.Parse(pageViews) : 0;
-            entity.WordCount = string.IsNullOrEmpty(wordCount) ? (int?)null : int.Parse(wordCount);
+            entity.WordCount = string.IsNullOrEmpty(wordCount) ? null : int.Parse(wordCount);
             // These four counts are parsed as shorts even though the property type is int?. A
             // stored "40000" throws on read, even though it came from a valid int.
-            entity.ImageCount = string.IsNullOrEmpty(imageCount) ? (int?)null : (int?)short.Parse(imageCount);
-            entity.VideoCount = string.IsNullOrEmpty(videoCount) ? (int?)null : (int?)short.Parse(videoCount);
-            entity.AlbumCount = string.IsNullOrEmpty(albumCount) ? (int?)null : (int?)short.Parse(albumCount);
-            entity.PlaylistCount = string.IsNullOrEmpty(playlistCount) ? (int?)null : (int?)short.Parse(playlistCount);
+            entity.ImageCount = string.IsNullOrEmpty(imageCount) ? null : short.Parse(imageCount);
+            entity.VideoCount = string.IsNullOrEmpty(videoCount) ? null : short.Parse(videoCount);
+            entity.AlbumCount = string.IsNullOrEmpty(albumCount) ? null : short.Parse(albumCount);
+            entity.PlaylistCount = string.IsNullOrEmpty(playlistCount) ? null : short.Parse(playlistCount);
             // ConstraintCount falls back to 0 rather than null and is always written, so it
             // survives a round trip.
             entity.ConstraintCount = string.IsNullOrEmpty(constraintCount) ? 0 : short.Parse(constraintCount);
@@ -595,7 +595,7 @@ namespace GALREVAN.NewsMng.Business
             entity.HasTimer = string.IsNullOrEmpty(hasTimer) ? 0 : short.Parse(hasTimer);
             // HasAttachment is the only flag here that stays null when absent. The others default
             // to 0.
-            entity.HasAttachment = string.IsNullOrEmpty(hasAttachment) ? (int?)null : (int?)short.Parse(hasAttachment);
+            entity.HasAttachment = string.IsNullOrEmpty(hasAttachment) ? null : short.Parse(hasAttachment);
             entity.HasAudio = string.IsNullOrEmpty(hasAudio) ? 0 : short.Parse(hasAudio);
         }
         private void SetArticleExtraInfoForMetadata(List<MetaField> fields, IArticleExtraInfoEntity entity)
@@ -612,7 +612,7 @@ namespace GALREVAN.NewsMng.Business
         private void SetPageContentInfo(IPageContentEntity entity, List<MetaField> fields)
         {
             var pageContentId = fields.GetMetaFieldValue("PageContentId");
-            entity.PageContentId = string.IsNullOrEmpty(pageContentId) ? (Guid?)null : GuidUtils.Parse(pageContentId);
+            entity.PageContentId = string.IsNullOrEmpty(pageContentId) ? null : GuidUtils.Parse(pageContentId);
             entity.PageContentCode = fields.GetMetaFieldValue("PageContentCode");
             entity.PageContentName = fields.GetMetaFieldValue("PageContentName");
             entity.PageContentUri = fields.GetMetaFieldValue("PageContentUri");

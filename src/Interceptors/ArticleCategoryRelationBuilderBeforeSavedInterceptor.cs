@@ -59,7 +59,7 @@ namespace GALREVAN.NewsMng.Business.Interceptors
             // Only the first relation flagged as main is taken; later flagged ones do not change
             // the main category.
             var actMainCategory =
-                article.ObjectRelations.FirstOrDefault<ArticleObjectRelation>(
+                article.ObjectRelations.FirstOrDefault(
                     x => x.IsMainCategory.HasValue && x.IsMainCategory.Value);
 
             if (actMainCategory != null)

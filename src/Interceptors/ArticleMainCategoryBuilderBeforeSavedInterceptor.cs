@@ -55,7 +55,7 @@ namespace GALREVAN.NewsMng.Business.Interceptors
                 // re-adding the main category link.
                 if (article.ObjectRelations != null && !article.ObjectRelations.Any() && oldArticle != null)
                 {
-                    article.ObjectRelations = article.ObjectRelations.ToList<ArticleObjectRelation>();
+                    article.ObjectRelations = article.ObjectRelations.ToList();
                     return;
                 }
                 // Adds the missing link so the main category always appears among the article's

@@ -379,10 +379,8 @@ namespace GALREVAN.NewsMng.Business.Models
         public IEnumerable<ArticleObjectRelation> RelatedArticles
         {
             // RelatedArticles has no field of its own: it reads through GetRelatedArticles and
-            // writes through SetRelatedArticles. The read is resolved against
-            // IArticleRelationEntity, and dropping the cast can change which method binds or stop
-            // it compiling.
-            get => ((IArticleRelationEntity)this).GetRelatedArticles();
+            // writes through SetRelatedArticles.
+            get => this.GetRelatedArticles();
             set => this.SetRelatedArticles(value);
         }
 
@@ -396,8 +394,7 @@ namespace GALREVAN.NewsMng.Business.Models
         /// </summary>
         public IEnumerable<ArticleObjectRelation> RelatedLinks
         {
-            // Like RelatedArticles, this is backed only by the Get/Set helpers, but here the read
-            // is called without the interface cast.
+            // Like RelatedArticles, this is backed only by the Get/Set helpers.
             get => this.GetRelatedLinks();
             set => this.SetRelatedLinks(value);
         }
@@ -411,8 +408,7 @@ namespace GALREVAN.NewsMng.Business.Models
         /// </summary>
         public IEnumerable<ArticleObjectRelation> RelatedMediaFiles
         {
-            // Read through the IArticleRelationEntity cast, as RelatedArticles is.
-            get => ((IArticleRelationEntity)this).GetRelatedMediaFiles();
+            get => this.GetRelatedMediaFiles();
             set => this.SetRelatedMediaFiles(value);
         }
 
@@ -438,8 +434,7 @@ namespace GALREVAN.NewsMng.Business.Models
         /// </summary>
         public IEnumerable<ArticleObjectRelation> RelatedCategories
         {
-            // Read through the IArticleRelationEntity cast, as RelatedArticles is.
-            get => ((IArticleRelationEntity)this).GetRelatedCategories();
+            get => this.GetRelatedCategories();
             set => this.SetRelatedCategories(value);
         }
 

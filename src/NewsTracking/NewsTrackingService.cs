@@ -46,9 +46,7 @@ namespace GALREVAN.NewsMng.Business.NewsTracking
         /// </summary>
         public virtual async Task<IEnumerable<GALREVAN.TrackingMng.Entities.ObjectTrackingEntity>> SaveAsync(Guid applicationId, GALREVAN.NewsMng.Business.Models.NewsTrackingRequestModel model, GALREVAN.Framework.Business.RequestUser actor)
         {
-            // The request model is passed by a direct cast, so it must be usable as a Google
-            // tracking request model or the cast throws.
-            var googleData = await this._googleTrackingService.SaveAsync(applicationId, (GALREVAN.TrackingMng.Business.Models.GoogleTrackingRequestModel)model, actor);
+            var googleData = await this._googleTrackingService.SaveAsync(applicationId, model, actor);
 
             var trackingData = new List<GALREVAN.TrackingMng.Entities.ObjectTrackingEntity>();
             foreach (var item in googleData)
@@ -63,7 +61,7 @@ namespace GALREVAN.NewsMng.Business.NewsTracking
                     if (urlData != null && urlData.ResponseType == "OkResult")
                     {
                         var trackingItem = new GALREVAN.TrackingMng.Entities.ObjectTrackingEntity();
-                        ((GALREVAN.Framework.Entities.BaseApplicationEntity)trackingItem).ApplicationId = applicationId;
+                        trackingItem.ApplicationId = applicationId;
                         // The related object may be null, and then all four object fields stay
                         // null while the row is still added.
                         trackingItem.ObjectId = urlData.RelatedObj?.ObjectId;
@@ -71,7 +69,7 @@ namespace GALREVAN.NewsMng.Business.NewsTracking
                         trackingItem.ObjectName = urlData.RelatedObj?.ObjectName;
                         trackingItem.ObjectType = urlData.RelatedObj?.ObjectType;
                         trackingItem.PageViews = item.ScreenPageViews;
-                        ((GALREVAN.Framework.Entities.BaseEntity)trackingItem).CreatedOnDate = ((GALREVAN.Framework.Entities.BaseEntity)item).CreatedOnDate;
+                        trackingItem.CreatedOnDate = item.CreatedOnDate;
                         // The id is built after all other fields are set, because the helper
                         // receives the filled row and may depend on them.
                         trackingItem.Id = GALREVAN.TrackingMng.Business.TrackingHelper.BuildObjectTrackingId(trackingItem, applicationId);
