@@ -38,8 +38,7 @@ namespace GALREVAN.NewsMng.Business
             // relations stay as they were.
             if (updatedNodeEntity.ObjectRelations != null && updatedNodeEntity.ObjectRelations.Any())
             {
-                var res = await BuildObjectRelations(applicationId, updatedNodeEntity);
-                articleObjectRelations.AddRange(res);
+                articleObjectRelations.AddRange(await BuildObjectRelations(applicationId, updatedNodeEntity));
             }
 
             List<Guid> articleIds = new List<Guid>()
@@ -94,9 +93,8 @@ namespace GALREVAN.NewsMng.Business
                 article.MainCategoryAlias = mainCategoryRelation.RelatedObj2?.ObjectCode;
             }
 
-            List<ArticleCategoryRelationEntity> objectRelations = article.ObjectRelations.Select(relation =>
-                    BuildRelationEntity(article, relation)).ToList();
-            return Task.FromResult(objectRelations);
+            return Task.FromResult(article.ObjectRelations.Select(relation =>
+                    BuildRelationEntity(article, relation)).ToList());
         }
 
         /// <summary>

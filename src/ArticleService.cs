@@ -1340,8 +1340,7 @@ namespace GALREVAN.NewsMng.Business
 
             if (updatedArticleEntity.ObjectRelations != null && updatedArticleEntity.ObjectRelations.Any())
             {
-                var updateObjectRelations = await BuildObjectRelations(applicationId, updatedArticleEntity);
-                articleObjectRelations.AddRange(updateObjectRelations);
+                articleObjectRelations.AddRange(await BuildObjectRelations(applicationId, updatedArticleEntity));
             }
 
             if (articleObjectRelations.Any())
@@ -1488,7 +1487,7 @@ namespace GALREVAN.NewsMng.Business
         // N <=> N
         private ArticleCategoryRelationEntity BuildRelationEntity(ArticleBaseModel article, ArticleObjectRelation relation)
         {
-            var relationEntity = new ArticleCategoryRelationEntity()
+            return new ArticleCategoryRelationEntity()
             {
                 ObjectId = relation.ObjectId,
                 ObjectCode = relation.RelatedObj2.ObjectCode,
@@ -1520,8 +1519,6 @@ namespace GALREVAN.NewsMng.Business
                     ObjectKeyword = relation.RelatedObj2.ObjectKeyword
                 }
             };
-
-            return relationEntity;
         }
 
         /// <summary>

@@ -77,8 +77,7 @@ namespace GALREVAN.NewsMng.Business
             {
                 // Conversion returns the base type, so it is mapped back to CategoryResponseModel
                 // for the typed sequence.
-                var result = AutoMapperUtils.AutoMap<CategoryBaseModel, CategoryResponseModel>(ConvertToModel(x));
-                return result;
+                return AutoMapperUtils.AutoMap<CategoryBaseModel, CategoryResponseModel>(ConvertToModel(x));
             });
         }
 
@@ -143,8 +142,7 @@ namespace GALREVAN.NewsMng.Business
             {
                 // Each item is mapped to CategoryResponseModel, so callers receive response models
                 // behind the base type.
-                var objConvert = AutoMapperUtils.AutoMap<CategoryBaseModel, CategoryResponseModel>(ConvertToModel(x));
-                return objConvert;
+                return AutoMapperUtils.AutoMap<CategoryBaseModel, CategoryResponseModel>(ConvertToModel(x));
             });
 
             result.Content = data.ToList();
@@ -159,8 +157,7 @@ namespace GALREVAN.NewsMng.Business
 
             var data = nodePage.Content.Select(x =>
             {
-                var objConvert = AutoMapperUtils.AutoMap<CategoryBaseModel, CategoryResponseModel>(ConvertToModel(x));
-                return objConvert;
+                return AutoMapperUtils.AutoMap<CategoryBaseModel, CategoryResponseModel>(ConvertToModel(x));
             });
 
             result.Content = data.ToList();

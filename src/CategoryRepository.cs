@@ -96,8 +96,7 @@ namespace GALREVAN.NewsMng.Business
             List<CategoryBaseModel> res = new List<CategoryBaseModel>();
             foreach (var id in deleteIds)
             {
-                var node = await DeleteAsync(applicationId, id, actor);
-                res.Add(node);
+                res.Add(await DeleteAsync(applicationId, id, actor));
             }
 
             return res;

@@ -28,22 +28,18 @@ public static class NewsHelper
 		int randomNumber = random.Next(1, 1000000);
 
 		// Chuyển số thành chuỗi và đảm bảo có đủ 6 ký tự
-		string formattedNumber = randomNumber.ToString("D6");
-
-		return formattedNumber;
+		return randomNumber.ToString("D6");
 	}
 	/// <summary>
 	/// Maps an article type to its log label; any other type, including null, yields null.
 	/// </summary>
 	public static string CheckNodeTypeLogging(string type)
 	{
-		string bodyMessage = type switch
+		return type switch
 		{
 			"news-article" => "tin bài báo điện tử",
 			"newspaper-article" => "tin bài báo in",
 			_ => null
 		};
-
-		return bodyMessage;
 	}
 }

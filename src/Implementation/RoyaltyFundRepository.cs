@@ -69,8 +69,7 @@ namespace GALREVAN.NewsMng.Business.Implementation
 
         public virtual async Task<RoyaltyFundEntity> SaveAsync(Guid applicationId, RoyaltyFundEntity royaltyFund, Guid actorId)
         {
-			var updateds = await SaveAsync(applicationId, new RoyaltyFundEntity[] { royaltyFund}, actorId);
-			return updateds.FirstOrDefault();
+			return (await SaveAsync(applicationId, new RoyaltyFundEntity[] { royaltyFund}, actorId)).FirstOrDefault();
 
 		}
 
@@ -142,8 +141,7 @@ namespace GALREVAN.NewsMng.Business.Implementation
 
         public virtual async Task<RoyaltyFundEntity> PatchUpdateAsync(Guid applicationId, RoyaltyFundPatchUpdateRequest patchRequestModel, Guid actorId)
         {
-			var result = await PatchUpdateAsync(applicationId, new RoyaltyFundPatchUpdateRequest[] { patchRequestModel }, actorId);
-			return result.FirstOrDefault();
+			return (await PatchUpdateAsync(applicationId, new RoyaltyFundPatchUpdateRequest[] { patchRequestModel }, actorId)).FirstOrDefault();
 		}
 
         public virtual async Task<IEnumerable<RoyaltyFundEntity>> PatchUpdateAsync(

@@ -38,8 +38,7 @@ namespace GALREVAN.NewsMng.Business.Interceptors
 
             if (updatedNodeEntity.ObjectRelations != null && Enumerable.Any(updatedNodeEntity.ObjectRelations))
             {
-                var objectRelations = BuildObjectRelations(applicationId, updatedNodeEntity);
-                articleObjectRelations.AddRange(objectRelations);
+                articleObjectRelations.AddRange(BuildObjectRelations(applicationId, updatedNodeEntity));
             }
 
             // Get actual relations

@@ -80,7 +80,7 @@ namespace GALREVAN.NewsMng.Business.Interceptors
         /// </summary>
         private ArticleCategoryRelationEntity BuildRelationEntity(ArticleBaseModel article, ArticleObjectRelation relation)
         {
-            var result = new ArticleCategoryRelationEntity()
+            return new ArticleCategoryRelationEntity()
             {
                 ObjectId = relation.ObjectId,
                 ObjectCode = relation.ObjectCode,
@@ -111,7 +111,6 @@ namespace GALREVAN.NewsMng.Business.Interceptors
                     ObjectKeyword = relation.RelatedObj2?.ObjectKeyword
                 }
             };
-            return result;
         }
     }
 }
