@@ -30,20 +30,20 @@ namespace GALREVAN.NewsMng.Business
             _categoryRelationRepository = categoryRelationRepository;
         }
 
-        public async Task Intercept(Guid applicationId, Models.ArticleBaseModel? oldNodeEntity,
-            Models.ArticleBaseModel updatedNodeEntity, GALREVAN.Framework.Business.RequestUser actor)
+        public async Task Intercept(Guid applicationId, Models.ArticleBaseModel? oldArticle,
+            Models.ArticleBaseModel updatedArticle, GALREVAN.Framework.Business.RequestUser actor)
         {
             var articleObjectRelations = new List<ArticleCategoryRelationEntity>();
             // Null or empty ObjectRelations builds nothing, so no save happens and the article's
             // relations stay as they were.
-            if (updatedNodeEntity.ObjectRelations != null && updatedNodeEntity.ObjectRelations.Any())
+            if (updatedArticle.ObjectRelations != null && updatedArticle.ObjectRelations.Any())
             {
-                articleObjectRelations.AddRange(await BuildObjectRelations(applicationId, updatedNodeEntity));
+                articleObjectRelations.AddRange(await BuildObjectRelations(applicationId, updatedArticle));
             }
 
             List<Guid> articleIds = new List<Guid>()
             {
-                updatedNodeEntity.Id
+                updatedArticle.Id
             };
 
             IEnumerable<ArticleCategoryRelationEntity>? updatedRelations = null;
@@ -69,7 +69,7 @@ namespace GALREVAN.NewsMng.Business
             // Null here means nothing was saved, and the incoming relations are left untouched.
             if (updatedRelations != null)
             {
-                updatedNodeEntity.ObjectRelations = updatedRelations
+                updatedArticle.ObjectRelations = updatedRelations
                     .Select(x => x.AutoMap<ArticleCategoryRelationEntity, ArticleObjectRelation>());
             }
         }

@@ -29,22 +29,22 @@ namespace GALREVAN.NewsMng.Business.Interceptors
         /// Replaces the article's stored links by relation type, then writes the saved set back
         /// onto the updated model.
         /// </summary>
-        public async Task Intercept(Guid applicationId, ArticleBaseModel oldNodeEntity,
-            ArticleBaseModel updatedNodeEntity, RequestUser actor)
+        public async Task Intercept(Guid applicationId, ArticleBaseModel oldArticle,
+            ArticleBaseModel updatedArticle, RequestUser actor)
         {
             // Stays empty when the update has no relations, which makes the delete and save steps
             // below do nothing.
             var articleObjectRelations = new List<ArticleCategoryRelationEntity>();
 
-            if (updatedNodeEntity.ObjectRelations != null && Enumerable.Any(updatedNodeEntity.ObjectRelations))
+            if (updatedArticle.ObjectRelations != null && updatedArticle.ObjectRelations.Any())
             {
-                articleObjectRelations.AddRange(BuildObjectRelations(applicationId, updatedNodeEntity));
+                articleObjectRelations.AddRange(BuildObjectRelations(applicationId, updatedArticle));
             }
 
             // Get actual relations
             var articleIds = new List<Guid>
             {
-                updatedNodeEntity.Id
+                updatedArticle.Id
             };
 
             // Reads every stored link for this article before the rebuild; the list is narrowed
@@ -64,18 +64,18 @@ namespace GALREVAN.NewsMng.Business.Interceptors
 
             // Delete runs before save, so a resubmitted relation type ends with only the new rows,
             // not old and new side by side.
-            if (Enumerable.Any(actualArticleObjectRelations))
+            if (actualArticleObjectRelations.Any())
             {
                 await _categoryRelationRepository.DeleteAsync(applicationId, actualArticleObjectRelations.Select(x => x.Id));
             }
 
-            IEnumerable<ArticleCategoryRelationEntity> actualArticleObjectRelations1 = null;
-            if (Enumerable.Any(articleObjectRelations))
+            IEnumerable<ArticleCategoryRelationEntity> storedRelations = null;
+            if (articleObjectRelations.Any())
             {
                 await _categoryRelationRepository.SaveAsync(applicationId, articleObjectRelations, actor.UserId);
                 // Reads back from the store so the article carries the persisted rows, including
                 // types that were not replaced.
-                actualArticleObjectRelations1 = await _categoryRelationRepository.ListAllAsync(applicationId,
+                storedRelations = await _categoryRelationRepository.ListAllAsync(applicationId,
                     new ArticleObjectRelationQueryModel
                     {
                         ArticleIds = articleIds
@@ -83,9 +83,9 @@ namespace GALREVAN.NewsMng.Business.Interceptors
             }
 
             // When nothing was saved the article keeps its incoming relations unchanged.
-            if (actualArticleObjectRelations1 != null)
+            if (storedRelations != null)
             {
-                updatedNodeEntity.ObjectRelations = actualArticleObjectRelations1.Select(x =>
+                updatedArticle.ObjectRelations = storedRelations.Select(x =>
                     x.AutoMap<ArticleCategoryRelationEntity, ArticleObjectRelation>());
             }
         }

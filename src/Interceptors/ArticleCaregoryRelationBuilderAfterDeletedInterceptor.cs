@@ -24,10 +24,10 @@ public class ArticleCaregoryRelationBuilderAfterDeletedInterceptor : IArticleAft
 		_articleCategoryRelationRepo = articleCategoryRelationRepo;
 	}
 
-	public async Task Intercept(Guid applicationId, ArticleBaseModel deletedNode, RequestUser actor)
+	public async Task Intercept(Guid applicationId, ArticleBaseModel deletedArticle, RequestUser actor)
 	{
 		// Deletes by article id within the same application, covering every category link of that
 		// article.
-		await _articleCategoryRelationRepo.DeleteByArticleAsync(applicationId, deletedNode.Id);
+		await _articleCategoryRelationRepo.DeleteByArticleAsync(applicationId, deletedArticle.Id);
 	}
 }

@@ -22,34 +22,34 @@ namespace GALREVAN.NewsMng.Business.Interceptors
             _categoryRelationRepository = categoryRelationRepository;
         }
 
-        public async Task Intercept(Guid applicationId, ArticleBaseModel oldNodeEntity, ArticleBaseModel updatedNodeEntity,
+        public async Task Intercept(Guid applicationId, ArticleBaseModel oldArticle, ArticleBaseModel updatedArticle,
             RequestUser actor)
         {
             var articleObjectRelations = new List<ArticleCategoryRelationEntity>();
             // Without incoming relations nothing is saved and the article's relations are left
             // untouched.
-            if (updatedNodeEntity.ObjectRelations != null && updatedNodeEntity.ObjectRelations.Any())
+            if (updatedArticle.ObjectRelations != null && updatedArticle.ObjectRelations.Any())
             {
-                var articleRelations = await BuildObjectRelations(applicationId, updatedNodeEntity);
+                var articleRelations = await BuildObjectRelations(applicationId, updatedArticle);
                 articleObjectRelations.AddRange(articleRelations);
             }
 
             //Re-build relations after save new relations
-            var articleIds = new List<Guid>() {updatedNodeEntity.Id};
-            IEnumerable<ArticleCategoryRelationEntity> actArticleRelations = null;
+            var articleIds = new List<Guid>() {updatedArticle.Id};
+            IEnumerable<ArticleCategoryRelationEntity> storedRelations = null;
 
             if (articleObjectRelations.Any())
             {
                 await _categoryRelationRepository.SaveAsync(applicationId, articleObjectRelations, actor.UserId);
                 // Relations are read back after saving so the article carries the stored rows
                 // rather than the request copies.
-                actArticleRelations = await _categoryRelationRepository.ListAllAsync(applicationId,
+                storedRelations = await _categoryRelationRepository.ListAllAsync(applicationId,
                     new ArticleObjectRelationQueryModel() { ArticleIds = articleIds });
             }
-            if (actArticleRelations != null)
+            if (storedRelations != null)
             {
                 // The projection is lazy; it is mapped each time the sequence is enumerated.
-                updatedNodeEntity.ObjectRelations = actArticleRelations.Select(x => x.AutoMap<ArticleCategoryRelationEntity, ArticleObjectRelation>());
+                updatedArticle.ObjectRelations = storedRelations.Select(x => x.AutoMap<ArticleCategoryRelationEntity, ArticleObjectRelation>());
             }
         }
 
@@ -58,16 +58,16 @@ namespace GALREVAN.NewsMng.Business.Interceptors
         {
             // Only the first relation flagged as main is taken; later flagged ones do not change
             // the main category.
-            var actMainCategory =
+            var mainCategoryRelation =
                 article.ObjectRelations.FirstOrDefault(
                     x => x.IsMainCategory.HasValue && x.IsMainCategory.Value);
 
-            if (actMainCategory != null)
+            if (mainCategoryRelation != null)
             {
-                article.MainCategoryId = actMainCategory.ObjectId;
+                article.MainCategoryId = mainCategoryRelation.ObjectId;
                 // The alias comes from the category side of the relation, so it becomes null when
                 // that side is missing.
-                article.MainCategoryAlias = actMainCategory.RelatedObj2?.ObjectCode;
+                article.MainCategoryAlias = mainCategoryRelation.RelatedObj2?.ObjectCode;
             }
 
             // Returns a completed task; the method is asynchronous only so overrides can query

@@ -18,13 +18,13 @@ namespace GALREVAN.NewsMng.Business.Interceptors
             _categoryService = categoryService;
         }
 
-        public async Task Intercept(Guid applicationId, ArticleBaseModel oldNodeEntity, ArticleBaseModel updatedNodeEntity,
+        public async Task Intercept(Guid applicationId, ArticleBaseModel oldArticle, ArticleBaseModel updatedArticle,
             RequestUser actor)
         {
             // Nothing to adjust without an updated article.
-            if (updatedNodeEntity == null) return;
+            if (updatedArticle == null) return;
 
-            await BuildMainCategoryRelation(oldNodeEntity, updatedNodeEntity);
+            await BuildMainCategoryRelation(oldArticle, updatedArticle);
         }
 
         private async Task BuildMainCategoryRelation(ArticleBaseModel oldArticle, ArticleBaseModel article)
@@ -103,16 +103,16 @@ namespace GALREVAN.NewsMng.Business.Interceptors
             }
 
             //reset IsMainCategory where [MainCategoryId] != a.ObjectId;
-            var otherMainCaterotyRelations = articleObjectRelations.Where(x =>
+            var otherMainCategoryRelations = articleObjectRelations.Where(x =>
                 x.ObjectId != article.MainCategoryId.Value &&
                 x.RelationType == "Article-Category" &&
                 x.IsMainCategory.HasValue &&
                 x.IsMainCategory.Value == true)
                 .ToList();
 
-            foreach (var act in otherMainCaterotyRelations)
+            foreach (var relation in otherMainCategoryRelations)
             {
-                act.IsMainCategory = false;
+                relation.IsMainCategory = false;
             }
 
             // The article always ends with the rebuilt list, which is empty when it started as

@@ -29,28 +29,28 @@ namespace GALREVAN.NewsMng.Business.Interceptors
         }
 
         public async Task Intercept(Guid applicationId, 
-			ArticleBaseModel oldNodeEntity, 
-			ArticleBaseModel updatedNodeEntity, 
+			ArticleBaseModel oldArticle, 
+			ArticleBaseModel savedArticle, 
 			RequestUser actor)
 		{
-			if(updatedNodeEntity != null)
+			if(savedArticle != null)
 			{
-				if (updatedNodeEntity.StatusObj == StatusEnum.Published)
+				if (savedArticle.StatusObj == StatusEnum.Published)
 				{
 					// A fund that already exists keeps its totals, details, status and metadata.
-					var royaltyFund = await _royaltyFundService.FindByArticleAsync(applicationId, updatedNodeEntity.Id);
+					var royaltyFund = await _royaltyFundService.FindByArticleAsync(applicationId, savedArticle.Id);
 					var royaltyFundCreateRequestModel = new RoyaltyFundUpdateRequestModel()
 					{
-						Id = GuidUtils.GenerateGuidFromString($"{applicationId}-{nameof(RoyaltyFundEntity)}-{updatedNodeEntity.Id}"),
-						ArticleId = updatedNodeEntity.Id,
-						ArticleTitle = updatedNodeEntity.Title,
-						ArticleMainCategoryId = updatedNodeEntity.MainCategoryId,
-						ArticleMainCategoryName = updatedNodeEntity.MainCategoryName,
-						ArticleStorylineTypeId = updatedNodeEntity.StorylineType,
-						ArticleStorylineTypeName = updatedNodeEntity.StorylineTypeName,
-						ArticleAuthors = updatedNodeEntity.Authors?.ToList(),
+						Id = GuidUtils.GenerateGuidFromString($"{applicationId}-{nameof(RoyaltyFundEntity)}-{savedArticle.Id}"),
+						ArticleId = savedArticle.Id,
+						ArticleTitle = savedArticle.Title,
+						ArticleMainCategoryId = savedArticle.MainCategoryId,
+						ArticleMainCategoryName = savedArticle.MainCategoryName,
+						ArticleStorylineTypeId = savedArticle.StorylineType,
+						ArticleStorylineTypeName = savedArticle.StorylineTypeName,
+						ArticleAuthors = savedArticle.Authors?.ToList(),
 						ArticleIsPublish = true,
-						ArticlePublishOnDate = updatedNodeEntity.PublishOnDate,
+						ArticlePublishOnDate = savedArticle.PublishOnDate,
 						TotalAmount = royaltyFund?.TotalAmount ?? 0,
 						TotalRoyaltyCoefficient = royaltyFund?.TotalRoyaltyCoefficient ?? 0,
 						StatusObj = royaltyFund?.StatusObj ?? StatusEnum.WaitingForPublish,
@@ -66,7 +66,7 @@ namespace GALREVAN.NewsMng.Business.Interceptors
 				{
 					// An article that was never published has no fund, so there is nothing to
 					// mark.
-					var royaltyFund = await _royaltyFundService.FindByArticleAsync(applicationId, updatedNodeEntity.Id);
+					var royaltyFund = await _royaltyFundService.FindByArticleAsync(applicationId, savedArticle.Id);
 					if (royaltyFund == null)
 					{
 						return;

@@ -26,23 +26,23 @@ public class DefaultLoggingArticleAfterSavedInterceptor : IArticleAfterSavedInte
 		_loggingService = loggingService;
 	}
 
-	public async Task Intercept(Guid applicationId, ArticleBaseModel oldNodeEntity, ArticleBaseModel updatedNodeEntity, RequestUser actor)
+	public async Task Intercept(Guid applicationId, ArticleBaseModel oldArticle, ArticleBaseModel savedArticle, RequestUser actor)
 	{
-		await Interceptor(applicationId, oldNodeEntity, updatedNodeEntity, actor);
+		await Interceptor(applicationId, oldArticle, savedArticle, actor);
 	}
 
 	/// <summary>
 	/// Logs an UPDATE action for both creates and saves; only the message text tells a create from
 	/// an update.
 	/// </summary>
-	public async Task Interceptor(Guid applicationId, ArticleBaseModel oldNodeEntity, ArticleBaseModel updatedNodeEntity, RequestUser actor)
+	public async Task Interceptor(Guid applicationId, ArticleBaseModel oldArticle, ArticleBaseModel savedArticle, RequestUser actor)
 	{
 		// The label comes from the updated entity's type, since the old entity is null when the
 		// article is new.
-		string bodyMessage = NewsHelper.CheckNodeTypeLogging(updatedNodeEntity.Type);
-		var content = BuildLoggingMsg(oldNodeEntity, updatedNodeEntity, bodyMessage);
+		string bodyMessage = NewsHelper.CheckNodeTypeLogging(savedArticle.Type);
+		var content = BuildLoggingMsg(oldArticle, savedArticle, bodyMessage);
 		string logType = $"Quản trị {bodyMessage}";
-		await _loggingService.TrackEventAsync(applicationId, actor, logType, ActionEvent.UPDATE, nameof(NodeEntity), updatedNodeEntity.Id.ToString(), content.ToString());
+		await _loggingService.TrackEventAsync(applicationId, actor, logType, ActionEvent.UPDATE, nameof(NodeEntity), savedArticle.Id.ToString(), content.ToString());
 	}
 
 	/// <summary>
