@@ -143,8 +143,8 @@ namespace GALREVAN.NewsMng.Business
 
         public virtual async Task<IEnumerable<ArticleResponseModel>> GetArticlesByIds(Guid applicationId, IEnumerable<Guid> articleIds)
         {
-            var rs = await _articleRepository.ListByIdsAsync(applicationId, articleIds);
-            return rs.ToList().AutoMap<ArticleBaseModel, ArticleResponseModel>();
+            var articles = await _articleRepository.ListByIdsAsync(applicationId, articleIds);
+            return articles.ToList().AutoMap<ArticleBaseModel, ArticleResponseModel>();
         }
 
         /// <summary>
@@ -155,8 +155,8 @@ namespace GALREVAN.NewsMng.Business
         /// <returns></returns>
         public virtual async Task<ArticleResponseModel> FindAsync(Guid applicationId, Guid articleId)
         {
-            var rs = await _articleRepository.FindAsync(applicationId, articleId);
-            return rs.AutoMap<ArticleBaseModel, ArticleResponseModel>();
+            var article = await _articleRepository.FindAsync(applicationId, articleId);
+            return article.AutoMap<ArticleBaseModel, ArticleResponseModel>();
         }
 
         /// <summary>
@@ -307,12 +307,12 @@ namespace GALREVAN.NewsMng.Business
             // this instance's Tmp* properties, so concurrent calls on a shared instance overwrite
             // each other's totals.
             queryModel.RelationType = "Article-Category";
-            var articleIdsOfCategory = await _categoryRelationRepository.GetArticlesByObjectIdsAsync(applicationId, new List<Guid>() { categoryId }, queryModel);
-            var aIds = articleIdsOfCategory.Content.Select(x => x.ArticleId).ToList();
-            TmpTotalPages = articleIdsOfCategory.TotalPages;
-            TmpTotalRecords = articleIdsOfCategory.TotalRecords;
-            TmCurentPage = articleIdsOfCategory.CurrentPage;
-            return aIds;
+            var relations = await _categoryRelationRepository.GetArticlesByObjectIdsAsync(applicationId, new List<Guid>() { categoryId }, queryModel);
+            var articleIds = relations.Content.Select(x => x.ArticleId).ToList();
+            TmpTotalPages = relations.TotalPages;
+            TmpTotalRecords = relations.TotalRecords;
+            TmCurentPage = relations.CurrentPage;
+            return articleIds;
         }
 
         /// <summary>
@@ -583,33 +583,33 @@ namespace GALREVAN.NewsMng.Business
         {
             var result = new List<ArticleResponseModel>();
 
-            var data = await this._objectTrackingService.ListAllAsync(applicationId, new ObjectTrackingQueryModel()
+            var trackings = await this._objectTrackingService.ListAllAsync(applicationId, new ObjectTrackingQueryModel()
             {
                 ObjectType = "news-article",
                 CreatedOnDateFrom = fromDate,
                 CreatedOnDateTo = fromDate
             });
 
-            if (data.Any())
+            if (trackings.Any())
             {
-                foreach (var x in data)
+                foreach (var tracking in trackings)
                 {
                     // Tracking ObjectIds that are not GUIDs, or that match no article, are
                     // skipped.
-                    if (Guid.TryParse(x.ObjectId, out var objId))
+                    if (Guid.TryParse(tracking.ObjectId, out var articleId))
                     {
-                        var article = await this.FindAsync(applicationId, objId);
+                        var article = await this.FindAsync(applicationId, articleId);
 
                         if (article != null)
                         {
-                            var getPageViewsByObject = await _objectTrackingService.GetPageViewsByObjectAsync(applicationId, objId);
-                            article.PageViews = getPageViewsByObject.TotalPageViews ?? 0;
+                            var pageViews = await _objectTrackingService.GetPageViewsByObjectAsync(applicationId, articleId);
+                            article.PageViews = pageViews.TotalPageViews ?? 0;
 
-                            await _metadataService.AddAsync(applicationId, objId, new MetadataEntity
+                            await _metadataService.AddAsync(applicationId, articleId, new MetadataEntity
                             {
                                 MetaFieldName = "PageViews",
-                                DoubleValue = Convert.ToDouble(getPageViewsByObject.TotalPageViews ?? 0),
-                                FieldValueTexts = getPageViewsByObject?.TotalPageViews.ToString(),
+                                DoubleValue = Convert.ToDouble(pageViews.TotalPageViews ?? 0),
+                                FieldValueTexts = pageViews?.TotalPageViews.ToString(),
                                 FieldType = MetafieldTypeEnum.Double
                             }, actor);
 
@@ -617,8 +617,8 @@ namespace GALREVAN.NewsMng.Business
                             
                             result.Add(new ArticleResponseModel()
                             {
-                                Id = objId,
-                                PageViews = getPageViewsByObject.TotalPageViews ?? 0
+                                Id = articleId,
+                                PageViews = pageViews.TotalPageViews ?? 0
                             });
                         }
                     }
@@ -1221,11 +1221,11 @@ namespace GALREVAN.NewsMng.Business
         {
             var deletedList = await this._articleRepository.DeleteAsync(applicationId, deleteIds, actor);
 
-            foreach (var res in deletedList)
+            foreach (var deletedArticle in deletedList)
             {
                 foreach (var interceptor in _articleAfterDeletedInterceptors.OrderBy(x => x.Order))
                 {
-                    await interceptor.Intercept(applicationId, res, actor);
+                    await interceptor.Intercept(applicationId, deletedArticle, actor);
                 }
             }
 
