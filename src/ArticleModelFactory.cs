@@ -76,9 +76,9 @@ namespace GALREVAN.NewsMng.Business
                 // This must stay after the initializer. It overwrites Lead with the "Lead"
                 // metadata entry, so an article whose metadata lacks that key ends up with Lead
                 // equal to whatever GetMetaFieldValue returns for a missing key, not Description.
-                SetArticleInfoAsync(res, workContent.MetadataObj);
+                SetArticleInfo(res, workContent.MetadataObj);
                 SetSourceInfo(res, workContent.MetadataObj);
-                SetSeoUri(res, workContent.MetadataObj);
+                SetSeoInfo(res, workContent.MetadataObj);
                 SetSocialInfo(res, workContent.MetadataObj);
                 SetArticleContentTypeInfo(res, workContent.MetadataObj);
                 SetVisitAnalysisInfo(res, workContent.MetadataObj);
@@ -134,9 +134,9 @@ namespace GALREVAN.NewsMng.Business
             // empty list, so an article without metadata never hits any of the Parse calls.
             if (node.MetadataObj != null && node.MetadataObj.Any())
             {
-                SetArticleInfoAsync(res, node.MetadataObj);
+                SetArticleInfo(res, node.MetadataObj);
                 SetSourceInfo(res, node.MetadataObj);
-                SetSeoUri(res, node.MetadataObj);
+                SetSeoInfo(res, node.MetadataObj);
                 SetSocialInfo(res, node.MetadataObj);
                 SetArticleContentTypeInfo(res, node.MetadataObj);
                 SetVisitAnalysisInfo(res, node.MetadataObj);
@@ -163,16 +163,16 @@ namespace GALREVAN.NewsMng.Business
         public async Task<IEnumerable<ArticleBaseModel>> ConvertToModel(IEnumerable<WorkContentEntity> workContents)
         {
             var res = new List<ArticleBaseModel>();
-            foreach(var o in workContents)
-                res.Add(await ConvertToModel(o));
+            foreach(var workContent in workContents)
+                res.Add(await ConvertToModel(workContent));
             return res;
         }
 
         public async Task<IEnumerable<ArticleBaseModel>> ConvertToModel(IEnumerable<NodeFullResponseModel> nodes, bool getRelations)
         {
             var res = new List<ArticleBaseModel>();
-            foreach (var o in nodes)
-                res.Add(await ConvertToModel(o, getRelations));
+            foreach (var node in nodes)
+                res.Add(await ConvertToModel(node, getRelations));
             return res;
         }
         /// <summary>
@@ -214,9 +214,9 @@ namespace GALREVAN.NewsMng.Business
 
             if (node.MetadataObj != null && node.MetadataObj.Any())
             {
-                SetArticleInfoAsync(res, node.MetadataObj);
+                SetArticleInfo(res, node.MetadataObj);
                 SetSourceInfo(res, node.MetadataObj);
-                SetSeoUri(res, node.MetadataObj);
+                SetSeoInfo(res, node.MetadataObj);
                 SetSocialInfo(res, node.MetadataObj);
                 SetArticleContentTypeInfo(res, node.MetadataObj);
                 SetVisitAnalysisInfo(res, node.MetadataObj);
@@ -246,17 +246,17 @@ namespace GALREVAN.NewsMng.Business
         public async Task<Pagination<ArticleBaseModel>> ConvertToModel(Pagination<NodeEntity> nodePage)
         {
             var res = new Pagination<ArticleBaseModel>(nodePage.TotalRecords, nodePage.CurrentPage, nodePage.PageSize);
-            var nodes = await nodePage.Content.SelectAsync(x => ConvertToModel(x, false));
+            var articles = await nodePage.Content.SelectAsync(x => ConvertToModel(x, false));
 
-            res.Content = nodes.ToList();
+            res.Content = articles.ToList();
             return res;
         }
         public async Task<Pagination<ArticleBaseModel>> ConvertToModel(Pagination<NodeFullResponseModel> nodePage)
         {
             var res = new Pagination<ArticleBaseModel>(nodePage.TotalRecords, nodePage.CurrentPage, nodePage.PageSize);
-            var nodes = await nodePage.Content.SelectAsync(x => ConvertToModel(x, false));
+            var articles = await nodePage.Content.SelectAsync(x => ConvertToModel(x, false));
 
-            res.Content = nodes.ToList();
+            res.Content = articles.ToList();
             return res;
         }
 
@@ -298,7 +298,7 @@ namespace GALREVAN.NewsMng.Business
             // Each writer adds or updates its own keys in the same list. No two writers share a
             // key, so their order does not change the result.
             SetArticleInfoForMetadata(node.MetadataObj, article);
-            SetSeoUriForMetadata(node.MetadataObj, article);
+            SetSeoInfoForMetadata(node.MetadataObj, article);
             SetSourceInfoForMetadata(node.MetadataObj, article);
             SetArticleContentInfoForMetadata(node.MetadataObj, article);
             SetSocialInfoForMetadata(node.MetadataObj, article);
@@ -359,7 +359,7 @@ namespace GALREVAN.NewsMng.Business
         /// or false depending on the property. A present value that is not in the expected format
         /// throws from Parse instead of being skipped.
         /// </summary>
-        private void SetArticleInfoAsync(ArticleBaseModel articleModel, List<MetaField> fields)
+        private void SetArticleInfo(ArticleBaseModel articleModel, List<MetaField> fields)
         {
             var storylineType = fields.GetMetaFieldValue("StorylineType");
             var isLiveShow = fields.GetMetaFieldValue("IsLiveShow");
@@ -451,13 +451,13 @@ namespace GALREVAN.NewsMng.Business
             fields.SetMetaFieldValue("PublisherName", article?.PublisherName ?? string.Empty);
             fields.SetMetaFieldValue("CreatedByUserName", article?.CreatedByUserName ?? string.Empty);
         }
-        private void SetSeoUri(ISeoEntity entity, List<MetaField> fields)
+        private void SetSeoInfo(ISeoEntity entity, List<MetaField> fields)
         {
             entity.SeoTitle = fields.GetMetaFieldValue("SeoTitle");
             entity.SeoDescription = fields.GetMetaFieldValue("SeoDescription");
             entity.SeoKeywords = fields.GetMetaFieldValue("SeoKeywords");
         }
-        private void SetSeoUriForMetadata(List<MetaField> fields, ISeoEntity entity)
+        private void SetSeoInfoForMetadata(List<MetaField> fields, ISeoEntity entity)
         {
             fields.SetMetaFieldValue("SeoTitle", entity.SeoTitle);
             fields.SetMetaFieldValue("SeoDescription", entity.SeoDescription);

@@ -17,11 +17,11 @@ public interface IArticleModelFactory
 	Task<ArticleBaseModel> ConvertToModel(WorkContentEntity workContent);
 	Task<ArticleBaseModel> ConvertToModel(NodeFullResponseModel node, bool getRelations);
 	Task<IEnumerable<ArticleBaseModel>> ConvertToModel(IEnumerable<WorkContentEntity> workContents);
-	Task<IEnumerable<ArticleBaseModel>> ConvertToModel(IEnumerable<NodeFullResponseModel> node, bool getRelations);
+	Task<IEnumerable<ArticleBaseModel>> ConvertToModel(IEnumerable<NodeFullResponseModel> nodes, bool getRelations);
 	Task<ArticleBaseModel> ConvertToModel(NodeEntity node, bool getRelations);
 	Task<IEnumerable<ArticleBaseModel>> ConvertToModel(IEnumerable<NodeEntity> nodes, bool getRelations);
 	Task<Pagination<ArticleBaseModel>> ConvertToModel(Pagination<NodeEntity> nodes);
 	Task<NodeEntity> ConvertToEntity<T>(T article) where T : ArticleBaseModel;
-	Task<IEnumerable<NodeEntity>> ConvertToEntity<T>(IEnumerable<T> article) where T : ArticleBaseModel;
+	Task<IEnumerable<NodeEntity>> ConvertToEntity<T>(IEnumerable<T> articles) where T : ArticleBaseModel;
 	Task<Pagination<ArticleBaseModel>> ConvertToModel(Pagination<NodeFullResponseModel> nodes);
 }

@@ -14,7 +14,7 @@ namespace GALREVAN.NewsMng.Business
     public interface INewsEventModelFactory
     {
         NewsEventResponseModel ConvertToModel(NodeFullResponseModel node);
-        IEnumerable<NewsEventResponseModel> ConvertToModel(IEnumerable<NodeFullResponseModel> node);
+        IEnumerable<NewsEventResponseModel> ConvertToModel(IEnumerable<NodeFullResponseModel> nodes);
         NewsEventResponseModel ConvertToModel(NodeEntity node);
         IEnumerable<NewsEventResponseModel> ConvertToModel(IEnumerable<NodeEntity> nodes);
         Pagination<NewsEventResponseModel> ConvertToModel(Pagination<NodeEntity> nodes);

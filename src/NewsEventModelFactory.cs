@@ -116,12 +116,12 @@ namespace GALREVAN.NewsMng.Business
         /// </summary>
         public Pagination<NewsEventResponseModel> ConvertToModel(Pagination<NodeEntity> nodePage)
         {
-            var newsEvent = new Pagination<NewsEventResponseModel>(nodePage.TotalRecords, nodePage.CurrentPage, nodePage.PageSize);
+            var result = new Pagination<NewsEventResponseModel>(nodePage.TotalRecords, nodePage.CurrentPage, nodePage.PageSize);
             var newsEventContents = nodePage.Content.Select(x => ConvertToModel(x));
 
-            newsEvent.Content = newsEventContents.ToList();
+            result.Content = newsEventContents.ToList();
 
-            return newsEvent;
+            return result;
         }
 
         /// <summary>
@@ -162,9 +162,9 @@ namespace GALREVAN.NewsMng.Business
         /// <summary>
         /// The result is lazy: each request is converted only when enumerated.
         /// </summary>
-        public IEnumerable<NodeEntity> ConvertToEntity(IEnumerable<NewsEventUpdateRequestModel> categories)
+        public IEnumerable<NodeEntity> ConvertToEntity(IEnumerable<NewsEventUpdateRequestModel> newsEvents)
         {
-            return categories.Select(x => ConvertToEntity(x));
+            return newsEvents.Select(x => ConvertToEntity(x));
         }
         /// <summary>
         /// The Id travels with the path, so this helper must run for the model to carry the node's
