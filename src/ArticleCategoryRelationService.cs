@@ -118,18 +118,18 @@ namespace GALREVAN.NewsMng.Business
             return _articleCategoryRelationModelFactory.ConvertToArticleObjectRelationResponseModel(data);
         }
 
-        public async Task<List<ArticleObjectRelationResponseModel>> DeleteAsync(Guid appId, ArticleObjectRelationDeleteModel queryModel)
+        public async Task<List<ArticleObjectRelationResponseModel>> DeleteAsync(Guid appId, ArticleObjectRelationDeleteModel deleteModel)
         {
             var res = new List<ArticleObjectRelationResponseModel>();
             // Items are handled one at a time in input order; the first failure stops the loop.
-            foreach (var item in queryModel.ObjectRelations)
+            foreach (var item in deleteModel.ObjectRelations)
             {
                 // Throw if the relation does not exist
-                var relataion = await GetByArticleAsync(appId, item.ArticleId);
+                var relations = await GetByArticleAsync(appId, item.ArticleId);
                 // Each item is checked against the article's links before deleting it, so a
                 // missing link throws before its own delete runs, yet links already removed for
                 // earlier items stay removed and no after-delete hook runs for them.
-                if (!relataion.ToList().Any(x => x.ObjectId == item.ObjectId && x.RelationType == item.RelationType))
+                if (!relations.ToList().Any(x => x.ObjectId == item.ObjectId && x.RelationType == item.RelationType))
                 {
                     throw new Exception(string.Format("ObjectId: {0} " + "ArticleRelationNotFound", item.ObjectId));
                 }

@@ -29,7 +29,7 @@ public interface IArticleCategoryRelationService
 	Task<int> GetCountAsync(Guid applicationId, ArticleObjectRelationQueryModel articleObjectRelationQueryModel);
 	Task<ArticleObjectRelationResponseModel> FindAsync(Guid applicationId, Guid articleId, Guid objectId);
 	Task<ArticleObjectRelationResponseModel> SaveAsync(Guid applicationId, ArticleObjectRelationRequestModel articleObjectRelation, RequestUser actor);
-	Task<IEnumerable<ArticleObjectRelationResponseModel>> SaveAsync(Guid applicationId, IEnumerable<ArticleObjectRelationRequestModel> articleObjectRelations, RequestUser actorId);
+	Task<IEnumerable<ArticleObjectRelationResponseModel>> SaveAsync(Guid applicationId, IEnumerable<ArticleObjectRelationRequestModel> articleObjectRelations, RequestUser actor);
 	Task<ArticleObjectRelationResponseModel> DeleteAsync(Guid applicationId, Guid articleId, Guid objectId);
 	Task<List<ArticleObjectRelationResponseModel>> DeleteAsync(Guid applicationId, ArticleObjectRelationDeleteModel articleObjectRelationDeleteModel);
 	Task<List<ArticleObjectRelationResponseModel>> DeleteByArticleAsync(Guid applicationId, Guid articleId);

@@ -41,13 +41,13 @@ public class ArticleTrackingService:IArticleTrackingService
                         "..", "..", "..", "ga-credentials.json"));
 
             // Configura la autenticación de Google
-            var googleConfig = new BetaAnalyticsDataClientBuilder
+            var clientBuilder = new BetaAnalyticsDataClientBuilder
             {
                 CredentialsPath = credentialsPath
             };
 
             // Crea una instancia del cliente de Google Analytics
-            var client = await googleConfig.BuildAsync();
+            var client = await clientBuilder.BuildAsync();
 
             // Realiza una solicitud a Google Analytics para obtener el número de visitas del artículo actual
             var request = new RunReportRequest

@@ -41,14 +41,14 @@ namespace GALREVAN.NewsMng.Business.ArticleTracking
 
         public virtual async Task<IEnumerable<ObjectTrackingEntity>> SaveAsync(Guid applicationId, NewsTrackingRequestModel model, RequestUser actor)
         {
-            var articleTrackings = await _googleTrackingService.SaveAsync(applicationId, model, actor);
+            var googleTrackings = await _googleTrackingService.SaveAsync(applicationId, model, actor);
             var objectTrackings = new List<ObjectTrackingEntity>();
-            foreach (var articleTracking in articleTrackings)
+            foreach (var googleTracking in googleTrackings)
             {
                 // Rows without an address cannot be resolved to an object, so they are skipped
                 // rather than failing the batch.
-                if (string.IsNullOrEmpty(articleTracking.Url)) continue;
-                var url = await _urlMngService.FindByUriAsync(applicationId, articleTracking.Url);
+                if (string.IsNullOrEmpty(googleTracking.Url)) continue;
+                var url = await _urlMngService.FindByUriAsync(applicationId, googleTracking.Url);
                 // Addresses that are not registered are dropped; the returned list can hold fewer
                 // rows than the analytics data, or none.
                 if (url == null) continue;
@@ -59,7 +59,7 @@ namespace GALREVAN.NewsMng.Business.ArticleTracking
                     ObjectCode = url.RelatedObj?.ObjectCode,
                     ObjectName = url.RelatedObj?.ObjectName,
                     ObjectType = url.RelatedObj?.ObjectType,
-                    PageViews = articleTracking.ScreenPageViews
+                    PageViews = googleTracking.ScreenPageViews
                 };
                 // The id is derived from the tracking row and application, so it must be built
                 // after the object fields are filled.

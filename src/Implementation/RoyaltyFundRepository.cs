@@ -156,11 +156,11 @@ namespace GALREVAN.NewsMng.Business.Implementation
 				// An id that is not found creates a new fund under that id with only the fields
 				// given.
 				var entity = await FindAsync(applicationId, model.Id);
-				var isNewField = false;
+				var isNewEntity = false;
 				if(entity == null)
 				{
 					entity = new RoyaltyFundEntity();
-					isNewField = true;
+					isNewEntity = true;
 					entity.ApplicationId = applicationId;
 					entity.Id = model.Id;
 					entity.CreateTracking(actorId);
@@ -239,7 +239,7 @@ namespace GALREVAN.NewsMng.Business.Implementation
 
 				entity.UpdateTracking(actorId); 
 
-				if (isNewField)
+				if (isNewEntity)
 				{
 					_dbContext.RoyaltyFunds.Add(entity);
 				}

@@ -11,6 +11,6 @@ namespace GALREVAN.NewsMng.Business.Interceptors
         /// <summary>
         /// Runs after article–category links are deleted, with the removed relations.
         /// </summary>
-        Task Intercept(Guid applicationId, IEnumerable<ArticleObjectRelationResponseModel> ArticleRelationModel, RequestUser actor);
+        Task Intercept(Guid applicationId, IEnumerable<ArticleObjectRelationResponseModel> deletedRelations, RequestUser actor);
     }
 }

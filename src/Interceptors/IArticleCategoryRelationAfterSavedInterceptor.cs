@@ -10,6 +10,6 @@ namespace GALREVAN.NewsMng.Business.Interceptors
         /// <summary>
         /// Receives both the links before the save and after it, so the two can be compared.
         /// </summary>
-        Task Intercept(Guid applicationId, IEnumerable<ArticleObjectRelationResponseModel> oldNodeEntity, IEnumerable<ArticleObjectRelationResponseModel> updatedNodeEntity, RequestUser actor);
+        Task Intercept(Guid applicationId, IEnumerable<ArticleObjectRelationResponseModel> oldRelations, IEnumerable<ArticleObjectRelationResponseModel> updatedRelations, RequestUser actor);
     }
 }

@@ -27,15 +27,15 @@ namespace GALREVAN.NewsMng.Business.WorkContents
             {
                 // Items are handled one by one against stored data; a new item then goes after the
                 // new items of this call for the same node, which are not stored yet.
-                var workContentId = await FindLastestByNodeAsync(applicationId, workContent.FkNodeId);
-                if (workContentId == null)
+                var latestWorkContent = await FindLastestByNodeAsync(applicationId, workContent.FkNodeId);
+                if (latestWorkContent == null)
                 {
                     // The first item for a node starts at 0.
                     workContent.SortOrder = 0;
                 }
                 else
                 {
-                    var extWorkContent = await FindAsync(applicationId, workContentId.Id);
+                    var extWorkContent = await FindAsync(applicationId, latestWorkContent.Id);
 
                     if (extWorkContent == null)
                     {
@@ -59,7 +59,7 @@ namespace GALREVAN.NewsMng.Business.WorkContents
                     }
                 }
 
-                if (workContent.Id != workContentId?.Id)
+                if (workContent.Id != latestWorkContent?.Id)
                 {
                     if (sortOrdersInCall.TryGetValue(workContent.FkNodeId, out var lastSortOrder))
                     {
