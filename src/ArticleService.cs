@@ -431,7 +431,7 @@ namespace GALREVAN.NewsMng.Business
                     var oldArticle = await this.FindAsync(applicationId, article.Id);
                     oldArticles.Add(oldArticle);
                 }
-                else if (article.Id == Guid.Empty)
+                else
                 {
                     // The random Guid.NewGuid() part makes the generated id unique even for a
                     // repeated SeoUri.
@@ -494,7 +494,7 @@ namespace GALREVAN.NewsMng.Business
                     var oldArticle = await this.FindAsync(applicationId, article.Id);
                     oldArticles.Add(oldArticle);
                 }
-                else if (article.Id == Guid.Empty)
+                else
                 {
                     article.Id = GuidUtils.GenerateGuidFromString($"{applicationId.ToString()}-{article.SeoUri}-{Guid.NewGuid()}");
                 }
@@ -966,11 +966,6 @@ namespace GALREVAN.NewsMng.Business
             if (model.LastLockedOnDate != null)
             {
                 updateModel.LastLockedOnDate = model.LastLockedOnDate.Value;
-            }
-
-            if (model.LayoutRenderType != null)
-            {
-                updateModel.LayoutRenderType = model.LayoutRenderType.Value;
             }
 
             if (model.PageViews != null)

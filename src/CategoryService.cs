@@ -180,16 +180,12 @@ namespace GALREVAN.NewsMng.Business
                 updateRequestModel.LabelsObjs = model.LabelsObjs;
             if (model.MetadataContentObjs != null)
                 updateRequestModel.MetadataContentObjs = model.MetadataContentObjs;
-            if (!string.IsNullOrEmpty(model.ImageUrl))
-                updateRequestModel.ImageUrl = model.ImageUrl;
             if (model.MetaContentType != null)
                 updateRequestModel.MetaContentType = model.MetaContentType;
             if (model.StatusObj.HasValue)
                 updateRequestModel.StatusObj = model.StatusObj.Value;
             if (model.IsPublish.HasValue)
                 updateRequestModel.IsPublish = model.IsPublish.Value;
-            if (model.Order.HasValue)
-                updateRequestModel.Order = model.Order;
             if (model.PublishOnDate.HasValue)
                 updateRequestModel.PublishOnDate = model.PublishOnDate.Value;
             if (model.PublishStartDate.HasValue)

@@ -132,7 +132,7 @@ namespace GALREVAN.NewsMng.Business.Implementation
 			}
 
 			// Throws when no row changes, so a save that changes nothing is reported as a failure.
-			if((await _dbContext.SaveChangesAsync() > 0) == false)
+			if(!(await _dbContext.SaveChangesAsync() > 0))
 			{
 				throw new Exception("Royalty fund updated failed.");
 			}
@@ -341,12 +341,6 @@ namespace GALREVAN.NewsMng.Business.Implementation
 			if (queryModel.Id.HasValue)
 			{
 				query = query.Where(q => queryModel.Id == q.Id);
-			}
-
-
-			if (queryModel.ListId != null && queryModel.ListId.Any())
-			{
-				query = query.Where(q => queryModel.ListId.Contains(q.Id));
 			}
 
 			return query;

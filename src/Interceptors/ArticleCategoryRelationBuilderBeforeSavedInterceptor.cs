@@ -90,7 +90,7 @@ namespace GALREVAN.NewsMng.Business.Interceptors
                 IsPublish = relation.IsPublish,
                 PublishStartDate = relation.PublishStartDate,
                 PublishEndDate = relation.PublishEndDate,
-                IsMainCategory = relation.IsMainCategory.HasValue && relation.IsMainCategory.Value == true,
+                IsMainCategory = relation.IsMainCategory.HasValue && relation.IsMainCategory.Value,
                 Order = relation.Order,
                 Description = relation.Description,
                 RelatedObj = new Framework.Entities.RelatedObj()

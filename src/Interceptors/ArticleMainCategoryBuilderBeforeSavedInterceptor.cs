@@ -107,7 +107,7 @@ namespace GALREVAN.NewsMng.Business.Interceptors
                 x.ObjectId != article.MainCategoryId.Value &&
                 x.RelationType == "Article-Category" &&
                 x.IsMainCategory.HasValue &&
-                x.IsMainCategory.Value == true)
+                x.IsMainCategory.Value)
                 .ToList();
 
             foreach (var relation in otherMainCategoryRelations)

@@ -5,6 +5,5 @@ namespace GALREVAN.NewsMng.Business.Models
     /// </summary>
     public class NewsEventLayoutModel : CategoryLayoutModel
     {
-        public NewsEventLayoutModel() : base() { }
     }
 }

@@ -9,6 +9,5 @@ namespace GALREVAN.NewsMng.Business.Models
     /// </summary>
     public class NewsEventSeoModel : CategorySeoModel, IIdEntity, ISeoEntity
     {
-        public NewsEventSeoModel() : base() { }
     }
 }
