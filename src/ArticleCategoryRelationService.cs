@@ -82,9 +82,7 @@ namespace GALREVAN.NewsMng.Business
         {
             // The single-item save goes through the batch overload so it gets the same hooks; its
             // result is the first converted model, or null if none comes back.
-            var result = await SaveAsync(applicationId, new[] { articleObjectRelation }, actor);
-
-            return result.FirstOrDefault();
+            return (await SaveAsync(applicationId, new[] { articleObjectRelation }, actor)).FirstOrDefault();
         }
 
         public async Task<IEnumerable<ArticleObjectRelationResponseModel>> SaveAsync(Guid applicationId, IEnumerable<ArticleObjectRelationRequestModel> articleObjectRelation, RequestUser actor)
@@ -138,8 +136,7 @@ namespace GALREVAN.NewsMng.Business
                 {
                     // Only ArticleId and ObjectId reach the delete, so RelationType is enforced by
                     // the existence check above and not by the delete itself.
-                    var result = await DeleteAsync(appId, item.ArticleId, item.ObjectId);
-                    res.Add(result);
+                    res.Add(await DeleteAsync(appId, item.ArticleId, item.ObjectId));
                 }
                 catch (Exception ex)
                 {

@@ -428,8 +428,7 @@ namespace GALREVAN.NewsMng.Business
             {
                 if (article.Id != Guid.Empty)
                 {
-                    var oldArticle = await this.FindAsync(applicationId, article.Id);
-                    oldArticles.Add(oldArticle);
+                    oldArticles.Add(await this.FindAsync(applicationId, article.Id));
                 }
                 else
                 {
@@ -491,8 +490,7 @@ namespace GALREVAN.NewsMng.Business
             {
                 if (article.Id != Guid.Empty)
                 {
-                    var oldArticle = await this.FindAsync(applicationId, article.Id);
-                    oldArticles.Add(oldArticle);
+                    oldArticles.Add(await this.FindAsync(applicationId, article.Id));
                 }
                 else
                 {
@@ -520,8 +518,7 @@ namespace GALREVAN.NewsMng.Business
 
             foreach (var article in articlesList)
             {
-                var savedResult = await this._articleRepository.SaveAsync(applicationId, article, createNewWorkContentVersion: false, actor);
-                result.Add(savedResult);
+                result.Add(await this._articleRepository.SaveAsync(applicationId, article, createNewWorkContentVersion: false, actor));
             }
 
             if (_articleAfterSavedInterceptors.Any())

@@ -1,7 +1,7 @@
 using GALREVAN.Framework.Business;
 using GALREVAN.Framework.Common;
 
-using mdl = GALREVAN.NewsMng.Business.Models;
+using GALREVAN.NewsMng.Business.Models;
 
 namespace GALREVAN.NewsMng.Business;
 
@@ -10,8 +10,8 @@ namespace GALREVAN.NewsMng.Business;
 /// content kind.
 /// </summary>
 public interface IContentBaseRepository<T, Q>
-    where T : mdl.ContentBaseModel
-    where Q : mdl.ContentQueryModel
+    where T : ContentBaseModel
+    where Q : ContentQueryModel
 {
     Task<Pagination<T>> GetAllAsync(Guid applicationId, Q queryModel);
     Task<IEnumerable<T>> ListAllAsync(Guid applicationId, Q queryModel);

@@ -30,8 +30,7 @@ namespace GALREVAN.NewsMng.Business.Interceptors
             // untouched.
             if (updatedArticle.ObjectRelations != null && updatedArticle.ObjectRelations.Any())
             {
-                var articleRelations = await BuildObjectRelations(applicationId, updatedArticle);
-                articleObjectRelations.AddRange(articleRelations);
+                articleObjectRelations.AddRange(await BuildObjectRelations(applicationId, updatedArticle));
             }
 
             //Re-build relations after save new relations
