@@ -34,97 +34,90 @@ public class ArticleTrackingService:IArticleTrackingService
     protected virtual async Task<IEnumerable<ObjectTrackingEntity>?> GetDataTracking(Guid applicationId,
         ArticleTrackingRequestModel model)
     {
-        try
+        // Construye la ruta absoluta del archivo JSON de credenciales
+        var credentialsPath = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory,
+                    "..", "..", "..", "ga-credentials.json"));
+
+        // Configura la autenticación de Google
+        var clientBuilder = new BetaAnalyticsDataClientBuilder
         {
-            // Construye la ruta absoluta del archivo JSON de credenciales
-            var credentialsPath = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory,
-                        "..", "..", "..", "ga-credentials.json"));
+            CredentialsPath = credentialsPath
+        };
 
-            // Configura la autenticación de Google
-            var clientBuilder = new BetaAnalyticsDataClientBuilder
+        // Crea una instancia del cliente de Google Analytics
+        var client = await clientBuilder.BuildAsync();
+
+        // Realiza una solicitud a Google Analytics para obtener el número de visitas del artículo actual
+        var request = new RunReportRequest
+        {
+            Property = "properties/YOUR_GA_PROPERTY_ID", // Reemplaza con el ID de vista de Google Analytics
+            Dimensions = { new Dimension { Name = "pagePathPlusQueryString" } },
+            Metrics = { new Metric { Name = "screenPageViews" } },
+            DateRanges =
             {
-                CredentialsPath = credentialsPath
-            };
-
-            // Crea una instancia del cliente de Google Analytics
-            var client = await clientBuilder.BuildAsync();
-
-            // Realiza una solicitud a Google Analytics para obtener el número de visitas del artículo actual
-            var request = new RunReportRequest
-            {
-                Property = "properties/YOUR_GA_PROPERTY_ID", // Reemplaza con el ID de vista de Google Analytics
-                Dimensions = { new Dimension { Name = "pagePathPlusQueryString" } },
-                Metrics = { new Metric { Name = "screenPageViews" } },
-                DateRanges =
+                new DateRange
                 {
-                    new DateRange
-                    {
-                        // Start and end are the same date, so the report covers exactly one day.
-                        StartDate = model.DateTracking.ToString("yyyy-MM-dd"),
-                        EndDate = model.DateTracking.ToString("yyyy-MM-dd")
-                    }
+                    // Start and end are the same date, so the report covers exactly one day.
+                    StartDate = model.DateTracking.ToString("yyyy-MM-dd"),
+                    EndDate = model.DateTracking.ToString("yyyy-MM-dd")
                 }
-            };
-            var response = await client.RunReportAsync(request);
-            // A null response gives null, and nothing is saved.
-            if (response is null)
-            {
-                return null;
             }
+        };
+        var response = await client.RunReportAsync(request);
+        // A null response gives null, and nothing is saved.
+        if (response is null)
+        {
+            return null;
+        }
 
-            var res = new List<ObjectTrackingEntity>();
-            foreach (var row in response.Rows)
+        var res = new List<ObjectTrackingEntity>();
+        foreach (var row in response.Rows)
+        {
+            var articleTracking = new ObjectTrackingEntity
             {
-                var articleTracking = new ObjectTrackingEntity
+                CreatedOnDate = model.DateTracking,
+                ApplicationId = applicationId
+            };
+            if (row.DimensionValues is not null && row.DimensionValues.Any())
+            {
+                var pagePath = row.DimensionValues.FirstOrDefault()?.Value;
+                if (!string.IsNullOrEmpty(pagePath))
                 {
-                    CreatedOnDate = model.DateTracking,
-                    ApplicationId = applicationId
-                };
-                if (row.DimensionValues is not null && row.DimensionValues.Any())
-                {
-                    var pagePath = row.DimensionValues.FirstOrDefault()?.Value;
-                    if (!string.IsNullOrEmpty(pagePath))
+                    // The raw path including its query string is the lookup key, so a path
+                    // with extra query parameters may not match.
+                    var urlObject = await _urlMngService.FindByUriAsync(applicationId, pagePath);
+                    if (urlObject is not null )
                     {
-                        // The raw path including its query string is the lookup key, so a path
-                        // with extra query parameters may not match.
-                        var urlObject = await _urlMngService.FindByUriAsync(applicationId, pagePath);
-                        if (urlObject is not null )
-                        {
-                            articleTracking.ObjectId = urlObject.RelatedObj.ObjectId;
-                            articleTracking.ObjectCode = urlObject.RelatedObj.ObjectCode;
-                            articleTracking.ObjectName = urlObject.RelatedObj.ObjectName;
-                            articleTracking.ObjectType = urlObject.RelatedObj.ObjectType;
-                        }
+                        articleTracking.ObjectId = urlObject.RelatedObj.ObjectId;
+                        articleTracking.ObjectCode = urlObject.RelatedObj.ObjectCode;
+                        articleTracking.ObjectName = urlObject.RelatedObj.ObjectName;
+                        articleTracking.ObjectType = urlObject.RelatedObj.ObjectType;
                     }
                 }
-                if (row.MetricValues is not null && row.MetricValues.Any())
+            }
+            if (row.MetricValues is not null && row.MetricValues.Any())
+            {
+                var value = row.MetricValues.FirstOrDefault()?.Value;
+                if (!string.IsNullOrEmpty(value))
                 {
-                    var value = row.MetricValues.FirstOrDefault()?.Value;
-                    if (!string.IsNullOrEmpty(value))
-                    {
-                        // Convert.ToInt32 throws on values beyond int range, which the catch below
-                        // passes on.
-                        articleTracking.PageViews = Convert.ToInt32(value);
-                    }
-                }
-
-                // Rows whose path matched no URL keep ObjectId empty and are dropped, so unmatched
-                // pages are never saved.
-                if (!string.IsNullOrEmpty(articleTracking.ObjectId))
-                {
-                    // The id is built only after ObjectId is set, since it derives from the filled
-                    // entity and application.
-                    articleTracking.Id = TrackingHelper.BuildObjectTrackingId(articleTracking,
-                        applicationId);
-                    res.Add(articleTracking);
+                    // Convert.ToInt32 throws on values beyond int range, and the error reaches the
+                    // caller.
+                    articleTracking.PageViews = Convert.ToInt32(value);
                 }
             }
 
-            return res;
+            // Rows whose path matched no URL keep ObjectId empty and are dropped, so unmatched
+            // pages are never saved.
+            if (!string.IsNullOrEmpty(articleTracking.ObjectId))
+            {
+                // The id is built only after ObjectId is set, since it derives from the filled
+                // entity and application.
+                articleTracking.Id = TrackingHelper.BuildObjectTrackingId(articleTracking,
+                    applicationId);
+                res.Add(articleTracking);
+            }
         }
-        catch (Exception)
-        {
-            throw;
-        }
+
+        return res;
     }
 }
